@@ -993,9 +993,9 @@ namespace Instant_Photo_Publisher
 						break;
 					}
 
-					// Takes the part after the last backslash, so the test compares names only,
+					// Takes the part after the last directory separator, so the test compares names only,
 					// not folders.
-					string fileName = openFileDialog1.FileNames[i].Substring(openFileDialog1.FileNames[i].LastIndexOf(@"\")+1);
+					string fileName = openFileDialog1.FileNames[i].Substring(openFileDialog1.FileNames[i].LastIndexOf(Path.DirectorySeparatorChar)+1);
 					if (!CheckImageExistance(fileName))
 					{
 						GetThumbProp();
@@ -1033,7 +1033,7 @@ namespace Instant_Photo_Publisher
 
 				if(thumbOne.fileName!= "removed")
 				{
-					string temp_image = thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(@"\")+1);
+					string temp_image = thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)+1);
 					string temp_imgName_1 = temp_image.Substring(0,temp_image.IndexOf("."));
 					
 					if (temp_imgName_1 == imgName)
@@ -1150,7 +1150,7 @@ namespace Instant_Photo_Publisher
 			// "C:\gal".
 			if (!areImagesProcessed && folderBrowserDialog1.SelectedPath == "")
 			{
-				folderBrowserDialog1.SelectedPath = openFileDialog1.FileName.Substring(0,openFileDialog1.FileName.LastIndexOf("\\"));
+				folderBrowserDialog1.SelectedPath = openFileDialog1.FileName.Substring(0,openFileDialog1.FileName.LastIndexOf(Path.DirectorySeparatorChar));
 			}
 			
 			//check if dir exists
@@ -1186,10 +1186,10 @@ namespace Instant_Photo_Publisher
 					if (recompressJpeg=="True")
 					{
 						thumbOne.ConvertToJpg(thumbOne.fileName.ToLower(),
-							folderBrowserDialog1.SelectedPath+"\\"+thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf("\\")).ToLower(),
+							folderBrowserDialog1.SelectedPath+"\\"+thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)).ToLower(),
 							Convert.ToInt32(imageQuality),
 							resize);
-						thumbOne.SaveThumbnail(thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf("\\")+1).ToLower(),
+						thumbOne.SaveThumbnail(thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)+1).ToLower(),
 							folderBrowserDialog1.SelectedPath+"\\thumbnails\\");
 						progress.prgBar1.PerformStep();
 						this.Refresh();
@@ -1207,10 +1207,10 @@ namespace Instant_Photo_Publisher
 					{
 						thumbOne.ConvertToJpg(thumbOne.fileName,
 							folderBrowserDialog1.SelectedPath + "\\" +
-							thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf("\\")),
+							thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)),
 							Convert.ToInt32(imageQuality),
 							resize);
-						thumbOne.SaveThumbnail(thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf("\\")+1),
+						thumbOne.SaveThumbnail(thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)+1),
 							folderBrowserDialog1.SelectedPath+"\\thumbnails\\");
 						progress.prgBar1.PerformStep();
 						this.Refresh();
@@ -1220,16 +1220,16 @@ namespace Instant_Photo_Publisher
 						try
 						{
 							thumbOne.ResizeOnly(thumbOne.fileName,
-								folderBrowserDialog1.SelectedPath+"\\"+thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf("\\")),
+								folderBrowserDialog1.SelectedPath+"\\"+thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)),
 								resize);
-							thumbOne.SaveThumbnail(thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf("\\")+1),
+							thumbOne.SaveThumbnail(thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)+1),
 								folderBrowserDialog1.SelectedPath+"\\thumbnails\\");
 							// The original is copied only when resizing left no file under that
 							// name at the destination.
-							if(!System.IO.File.Exists(folderBrowserDialog1.SelectedPath+"\\"+thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf("\\")+1)))
+							if(!System.IO.File.Exists(folderBrowserDialog1.SelectedPath+"\\"+thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)+1)))
 							{
 								System.IO.File.Copy(thumbOne.fileName.ToLower(),
-									folderBrowserDialog1.SelectedPath + "\\" + thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf("\\")+1).ToLower(),
+									folderBrowserDialog1.SelectedPath + "\\" + thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)+1).ToLower(),
 									true);				
 							}
 							progress.prgBar1.PerformStep();
@@ -1237,7 +1237,7 @@ namespace Instant_Photo_Publisher
 						}
 						catch(FileNotFoundException)
 						{
-							MessageBox.Show("Main image: " + thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf("\\")+1) + " is missing. Galley will be saved without it.",
+							MessageBox.Show("Main image: " + thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)+1) + " is missing. Galley will be saved without it.",
 											"Missing file");
 							continue;
 						}

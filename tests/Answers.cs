@@ -1,0 +1,133 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Instant_Photo_Publisher.Tests
+{
+	/// <summary>
+	/// Answers the modal dialogs that the code under test opens, as a user would, from a timer
+	/// on the calling thread: the queued answers in order, and every message box with Yes or OK
+	/// (its text is kept in Messages).
+	/// </summary>
+	internal class Answers : IDisposable
+	{
+		public ArrayList Messages = new ArrayList();
+		private ArrayList queue = new ArrayList();
+		private Timer timer = new Timer();
+
+		public Answers()
+		{
+			this.timer.Interval = 50;
+			this.timer.Tick += new EventHandler(this.Tick);
+			this.timer.Start();
+		}
+
+		/// <summary>Clicks the button with this text on the next visible form of type formType.</summary>
+		public void Click(Type formType, string buttonText)
+		{
+			this.queue.Add(new object[] {formType, buttonText});
+		}
+
+		/// <summary>Picks the folder in the folder browser dialog.</summary>
+		public void Folder(FolderBrowserDialog dialog, string path)
+		{
+			this.queue.Add(new object[] {dialog, path});
+		}
+
+		/// <summary>Picks the files (several quoted) in the open file dialog.</summary>
+		public void Files(OpenFileDialog dialog, string names)
+		{
+			this.queue.Add(new object[] {dialog, names});
+		}
+
+		/// <summary>True while a queued answer has not been given.</summary>
+		public bool Pending
+		{
+			get { return this.queue.Count != 0; }
+		}
+
+		public void Dispose()
+		{
+			this.timer.Dispose();
+		}
+
+		private void Tick(object sender, EventArgs e)
+		{
+			foreach(Form form in new ArrayList(Application.OpenForms))
+			{
+				if(form.Visible && form.GetType().Name == "MessageBoxForm")
+				{
+					this.Messages.Add(Get(form, "msgbox_text"));
+					if(!PressButton(form, "Yes"))
+					{
+						PressButton(form, "OK");
+					}
+					return;
+				}
+			}
+			if(this.queue.Count == 0)
+			{
+				return;
+			}
+
+			object[] answer = (object[])this.queue[0];
+			if(answer[0] is Type)
+			{
+				foreach(Form form in new ArrayList(Application.OpenForms))
+				{
+					if(form.Visible && form.GetType() == (Type)answer[0])
+					{
+						this.queue.RemoveAt(0);
+						PressButton(form, (string)answer[1]);
+						return;
+					}
+				}
+			}
+			else if(((Form)Get(answer[0], "form")).Visible)
+			{
+				this.queue.RemoveAt(0);
+				if(answer[0] is FolderBrowserDialog)
+				{
+					((FolderBrowserDialog)answer[0]).SelectedPath = (string)answer[1];
+					((Button)Get(answer[0], "okButton")).PerformClick();
+				}
+				else
+				{
+					((ComboBox)Get(answer[0], "fileNameComboBox")).Text = (string)answer[1];
+					((Button)Get(answer[0], "openSaveButton")).PerformClick();
+				}
+			}
+		}
+
+		private static bool PressButton(Control parent, string text)
+		{
+			foreach(Control control in parent.Controls)
+			{
+				if((control is Button && control.Text == text) || PressButton(control, text))
+				{
+					if(control is Button)
+					{
+						((Button)control).PerformClick();
+					}
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>Reads a field, public or not, of obj or of one of its base classes.</summary>
+		public static object Get(object obj, string name)
+		{
+			for(Type type = obj.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+				if(field != null)
+				{
+					return field.GetValue(obj);
+				}
+			}
+			throw new MissingFieldException(obj.GetType().Name, name);
+		}
+	}
+}

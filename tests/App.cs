@@ -1,0 +1,108 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using Microsoft.Win32;
+
+namespace Instant_Photo_Publisher.Tests
+{
+	/// <summary>
+	/// Starts frmMain as the program does and works its buttons. The test run has a HOME of its
+	/// own, so the trial key and settings.ipp are the run's.
+	/// </summary>
+	internal static class App
+	{
+		public const string TrialKey = "Software\\Instant_Photo_Publisher\\30Trial";
+		public static readonly string Settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Instant Photo Publisher/settings.ipp");
+
+		public static frmMain Start()
+		{
+			frmMain main = new frmMain(false);
+			main.Show();
+			return main;
+		}
+
+		public static void Click(object form, string button)
+		{
+			((Button)Answers.Get(form, button)).PerformClick();
+		}
+
+		public static object Call(object obj, string method, params object[] args)
+		{
+			try
+			{
+				return obj.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(obj, args);
+			}
+			catch(TargetInvocationException ex)
+			{
+				throw ex.InnerException;
+			}
+		}
+
+		public static string NewFolder()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			return folder;
+		}
+
+		/// <summary>Writes a width x height image in the format of each name's extension.</summary>
+		public static string Images(string folder, int width, int height, params string[] names)
+		{
+			foreach(string name in names)
+			{
+				Bitmap bitmap = new Bitmap(width, height);
+				Graphics.FromImage(bitmap).Clear(Color.SteelBlue);
+				ImageFormat format = ImageFormat.Jpeg;
+				if(name.EndsWith(".png"))
+				{
+					format = ImageFormat.Png;
+				}
+				else if(name.EndsWith(".bmp"))
+				{
+					format = ImageFormat.Bmp;
+				}
+				bitmap.Save(Path.Combine(folder, name), format);
+				bitmap.Dispose();
+			}
+			return folder;
+		}
+
+		/// <summary>Create Gallery on the folders, filled into the wizard as a user does.</summary>
+		public static void CreateGallery(frmMain main, string title, params string[] folders)
+		{
+			Timer fill = new Timer();
+			fill.Interval = 10;
+			fill.Tag = new object[] {folders, title};
+			fill.Tick += new EventHandler(FillNewGallery);
+			fill.Start();
+			Click(main, "btnCreateGallery");
+			fill.Dispose();
+		}
+
+		private static void FillNewGallery(object sender, EventArgs e)
+		{
+			foreach(Form form in new System.Collections.ArrayList(Application.OpenForms))
+			{
+				frmNewGallery wizard = form as frmNewGallery;
+				if(wizard != null && wizard.Visible && wizard.lstbxFolders.Items.Count == 0)
+				{
+					object[] values = (object[])((Timer)sender).Tag;
+					wizard.lstbxFolders.Items.AddRange((string[])values[0]);
+					wizard.txtTitle.Text = (string)values[1];
+					Click(wizard, "btnFinish");
+				}
+			}
+		}
+
+		public static XmlDocument Xml(string path)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.Load(path);
+			return doc;
+		}
+	}
+}

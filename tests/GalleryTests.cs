@@ -1,0 +1,50 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Windows.Forms;
+using System.Xml;
+using Xunit;
+
+namespace Instant_Photo_Publisher.Tests
+{
+	public class GalleryTests
+	{
+		[Fact]
+		public void CreateGalleryShowsAThumbnailForEachImage()
+		{
+			string photos = App.Images(App.NewFolder(), 400, 200, "a.jpg", "b.png", "c.bmp");
+			frmMain main = App.Start();
+
+			App.CreateGallery(main, "Trip", photos);
+
+			Assert.Equal(3, main.thumbnails.Count);
+			ThumbImage png = (ThumbImage)main.thumbnails[2];
+			Assert.Equal(Path.Combine(photos, "b.png"), png.fileName);
+			Assert.Equal(150, png.thumbnailWidth);
+			Assert.Equal(75, png.thumbnailHeight);
+			Assert.Equal(400, png.imageWidth);
+			Assert.Equal(3, ((Panel)Answers.Get(main, "pnlThumbs")).Controls.Count);
+			Assert.True(((Button)Answers.Get(main, "btnAddImage")).Enabled);
+			main.Close();
+		}
+
+		[Fact]
+		public void AddImagesAddsANewPhotoAndRefusesOneOfTheSameName()
+		{
+			string photos = App.Images(App.NewFolder(), 40, 30, "a.jpg");
+			string more = App.Images(App.NewFolder(), 40, 30, "a.png", "d.jpg");
+			frmMain main = App.Start();
+			App.CreateGallery(main, "Trip", photos);
+
+			Answers answers = new Answers();
+			answers.Files((OpenFileDialog)Answers.Get(main, "openFileDialog1"), "\"" + Path.Combine(more, "a.png") + "\" \"" + Path.Combine(more, "d.jpg") + "\"");
+			App.Click(main, "btnAddImage");
+			answers.Dispose();
+
+			Assert.Equal(2, main.thumbnails.Count);
+			Assert.Equal(Path.Combine(more, "d.jpg"), ((ThumbImage)main.thumbnails[1]).fileName);
+			Assert.Equal(new object[] {"Image with same name: a.png exists in gallery."}, answers.Messages.ToArray());
+			main.Close();
+		}
+	}
+}
