@@ -29,6 +29,12 @@ namespace Instant_Photo_Publisher.Tests
 			this.queue.Add(new object[] {formType, buttonText});
 		}
 
+		/// <summary>Hands the next visible form of type formType to action, as its sender.</summary>
+		public void Act(Type formType, EventHandler action)
+		{
+			this.queue.Add(new object[] {formType, action});
+		}
+
 		/// <summary>Picks the folder in the folder browser dialog.</summary>
 		public void Folder(FolderBrowserDialog dialog, string path)
 		{
@@ -79,7 +85,8 @@ namespace Instant_Photo_Publisher.Tests
 					if(form.Visible && form.GetType() == (Type)answer[0])
 					{
 						this.queue.RemoveAt(0);
-						PressButton(form, (string)answer[1]);
+						// Posted, so that a dialog that the answer opens is answered by later ticks.
+						form.BeginInvoke(new AnswerCallback(Answer), new object[] {form, answer[1]});
 						return;
 					}
 				}
@@ -97,6 +104,20 @@ namespace Instant_Photo_Publisher.Tests
 					((ComboBox)Get(answer[0], "fileNameComboBox")).Text = (string)answer[1];
 					((Button)Get(answer[0], "openSaveButton")).PerformClick();
 				}
+			}
+		}
+
+		private delegate void AnswerCallback(Form form, object answer);
+
+		private static void Answer(Form form, object answer)
+		{
+			if(answer is EventHandler)
+			{
+				((EventHandler)answer)(form, EventArgs.Empty);
+			}
+			else
+			{
+				PressButton(form, (string)answer);
 			}
 		}
 

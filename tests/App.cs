@@ -74,27 +74,29 @@ namespace Instant_Photo_Publisher.Tests
 		/// <summary>Create Gallery on the folders, filled into the wizard as a user does.</summary>
 		public static void CreateGallery(frmMain main, string title, params string[] folders)
 		{
-			Timer fill = new Timer();
-			fill.Interval = 10;
-			fill.Tag = new object[] {folders, title};
-			fill.Tick += new EventHandler(FillNewGallery);
-			fill.Start();
+			Answers answers = new Answers();
+			answers.Act(typeof(frmNewGallery), new EventHandler(new Wizard(title, folders).Fill));
 			Click(main, "btnCreateGallery");
-			fill.Dispose();
+			answers.Dispose();
 		}
 
-		private static void FillNewGallery(object sender, EventArgs e)
+		private class Wizard
 		{
-			foreach(Form form in new System.Collections.ArrayList(Application.OpenForms))
+			private string title;
+			private string[] folders;
+
+			public Wizard(string title, string[] folders)
 			{
-				frmNewGallery wizard = form as frmNewGallery;
-				if(wizard != null && wizard.Visible && wizard.lstbxFolders.Items.Count == 0)
-				{
-					object[] values = (object[])((Timer)sender).Tag;
-					wizard.lstbxFolders.Items.AddRange((string[])values[0]);
-					wizard.txtTitle.Text = (string)values[1];
-					Click(wizard, "btnFinish");
-				}
+				this.title = title;
+				this.folders = folders;
+			}
+
+			public void Fill(object sender, EventArgs e)
+			{
+				frmNewGallery wizard = (frmNewGallery)sender;
+				wizard.lstbxFolders.Items.AddRange(this.folders);
+				wizard.txtTitle.Text = this.title;
+				Click(wizard, "btnFinish");
 			}
 		}
 

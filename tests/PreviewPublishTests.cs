@@ -1,0 +1,108 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using System.Xml;
+using Xunit;
+
+namespace Instant_Photo_Publisher.Tests
+{
+	public class PreviewPublishTests
+	{
+		private Answers answers;
+		private string target;
+
+		/// <summary>Creates a gallery of photos, saves it into a new folder and gives that folder.</summary>
+		internal static string SavedGallery(frmMain main, string photos)
+		{
+			string gallery = App.NewFolder();
+			App.CreateGallery(main, "Trip", photos);
+			Answers answers = new Answers();
+			answers.Folder((FolderBrowserDialog)Answers.Get(main, "folderBrowserDialog1"), gallery);
+			App.Click(main, "btnSaveThumb");
+			answers.Dispose();
+			return gallery;
+		}
+
+		[Fact]
+		public void PreviewWritesTheWebGalleryIntoTheGalleryFolder()
+		{
+			File.Delete(App.Settings);
+			frmMain main = App.Start();
+			string gallery = SavedGallery(main, App.Images(App.NewFolder(), 1200, 900, "a.jpg", "b.png", "c.bmp"));
+
+			Answers answers = new Answers();
+			try
+			{
+				App.Click(main, "btnPreview");
+			}
+			catch(Win32Exception)
+			{
+				// No browser here to open index.html: the files are written before.
+			}
+			answers.Dispose();
+
+			Assert.Empty(answers.Messages);
+			Assert.Equal(1024, Image.FromFile(Path.Combine(gallery, "a.jpg")).Width);
+			Assert.True(File.Exists(Path.Combine(gallery, "b.jpg")));
+			Assert.Equal(150, Image.FromFile(Path.Combine(gallery, "thumbnails/c.jpg")).Width);
+			XmlDocument index = App.Xml(Path.Combine(gallery, "photosindex.xml"));
+			Assert.Equal(3, index.SelectNodes("//photoinfo").Count);
+			Assert.Equal("thumbnails/b.jpg", index.SelectSingleNode("//photoinfo[@filename='b.jpg']/@thumbnail").Value);
+			Assert.Equal("Trip", index.SelectSingleNode("//gallery/@title").Value);
+			foreach(string viewer in new string[] {"index.html", "photogallery.swf", "swfobject.js"})
+			{
+				Assert.True(File.Exists(Path.Combine(gallery, viewer)), viewer);
+			}
+			main.Close();
+		}
+
+		[Fact]
+		public void PublishToCdFolderCopiesTheGalleryAndOpensTheFolder()
+		{
+			frmMain main = App.Start();
+			SavedGallery(main, App.Images(App.NewFolder(), 40, 30, "a.jpg"));
+			this.target = App.NewFolder();
+
+			this.answers = new Answers();
+			this.answers.Act(typeof(frmChosePublishMethod), new EventHandler(this.ChooseCd));
+			App.Click(main, "btnPublish");
+			this.answers.Dispose();
+
+			Assert.Equal(1, this.answers.Messages.Count);
+			Assert.StartsWith("The publish folder was created.", (string)this.answers.Messages[0]);
+			foreach(string file in new string[] {"photogallery.exe", "autorun.inf", "photosindex.xml", "a.jpg", "thumbnails/a.jpg"})
+			{
+				Assert.True(File.Exists(Path.Combine(this.target, file)), file);
+			}
+			main.Close();
+		}
+
+		private void ChooseCd(object sender, EventArgs e)
+		{
+			((RadioButton)Answers.Get(sender, "rbtnPublishToFolder")).Checked = true;
+			this.answers.Folder((FolderBrowserDialog)Answers.Get(sender, "folderBrowserDialog1"), this.target);
+			App.Click(sender, "btnOK");
+		}
+
+		[Fact]
+		public void HelpFindsItsPage()
+		{
+			frmMain main = App.Start();
+			Answers answers = new Answers();
+			try
+			{
+				App.Click(main, "btnHelp");
+			}
+			catch(Win32Exception)
+			{
+				// No browser here to open the page that was found.
+			}
+			answers.Dispose();
+
+			Assert.Empty(answers.Messages);
+			main.Close();
+		}
+	}
+}
