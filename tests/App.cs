@@ -100,6 +100,18 @@ namespace Instant_Photo_Publisher.Tests
 			}
 		}
 
+		/// <summary>Creates a gallery of photos, saves it into a new folder and gives that folder.</summary>
+		public static string SavedGallery(frmMain main, string photos)
+		{
+			string gallery = NewFolder();
+			CreateGallery(main, "Trip", photos);
+			Answers answers = new Answers();
+			answers.Folder((FolderBrowserDialog)Answers.Get(main, "folderBrowserDialog1"), gallery);
+			Click(main, "btnSaveThumb");
+			answers.Dispose();
+			return gallery;
+		}
+
 		public static XmlDocument Xml(string path)
 		{
 			XmlDocument doc = new XmlDocument();

@@ -13,24 +13,12 @@ namespace Instant_Photo_Publisher.Tests
 		private Answers answers;
 		private string target;
 
-		/// <summary>Creates a gallery of photos, saves it into a new folder and gives that folder.</summary>
-		internal static string SavedGallery(frmMain main, string photos)
-		{
-			string gallery = App.NewFolder();
-			App.CreateGallery(main, "Trip", photos);
-			Answers answers = new Answers();
-			answers.Folder((FolderBrowserDialog)Answers.Get(main, "folderBrowserDialog1"), gallery);
-			App.Click(main, "btnSaveThumb");
-			answers.Dispose();
-			return gallery;
-		}
-
 		[Fact]
 		public void PreviewWritesTheWebGalleryIntoTheGalleryFolder()
 		{
 			File.Delete(App.Settings);
 			frmMain main = App.Start();
-			string gallery = SavedGallery(main, App.Images(App.NewFolder(), 1200, 900, "a.jpg", "b.png", "c.bmp"));
+			string gallery = App.SavedGallery(main, App.Images(App.NewFolder(), 1200, 900, "a.jpg", "b.png", "c.bmp"));
 
 			Answers answers = new Answers();
 			try
@@ -62,7 +50,7 @@ namespace Instant_Photo_Publisher.Tests
 		public void PublishToCdFolderCopiesTheGalleryAndOpensTheFolder()
 		{
 			frmMain main = App.Start();
-			SavedGallery(main, App.Images(App.NewFolder(), 40, 30, "a.jpg"));
+			App.SavedGallery(main, App.Images(App.NewFolder(), 40, 30, "a.jpg"));
 			this.target = App.NewFolder();
 
 			this.answers = new Answers();

@@ -1,0 +1,138 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using Xunit;
+
+namespace Instant_Photo_Publisher.Tests
+{
+	public class WebPublishTests : IClassFixture<FtpServer>
+	{
+		private FtpServer ftp;
+
+		public WebPublishTests(FtpServer ftp)
+		{
+			this.ftp = ftp;
+		}
+
+		/// <summary>A saved gallery after Preview, as Publish makes it before frmPublish opens.</summary>
+		private static string WebGallery()
+		{
+			frmMain main = App.Start();
+			string gallery = App.SavedGallery(main, App.Images(App.NewFolder(), 40, 30, "a.jpg", "b.png"));
+			try
+			{
+				App.Click(main, "btnPreview");
+			}
+			catch(Win32Exception)
+			{
+				// No browser here to open index.html.
+			}
+			main.Close();
+			return gallery;
+		}
+
+		/// <summary>Opens frmPublish on the gallery, fills it in and clicks Publish until it is done.</summary>
+		private static frmPublish Publish(string gallery, string password, string directory, bool delete)
+		{
+			frmPublish publish = new frmPublish();
+			publish.directory = gallery;
+			publish.Show();
+			((TextBox)Answers.Get(publish, "txtServerName")).Text = "127.0.0.1";
+			((TextBox)Answers.Get(publish, "txtUserName")).Text = "gallery";
+			((TextBox)Answers.Get(publish, "txtPassword")).Text = password;
+			((TextBox)Answers.Get(publish, "txtDirectory")).Text = directory;
+			((CheckBox)Answers.Get(publish, "chBxDelete")).Checked = delete;
+			App.Click(publish, "btnPublish");
+			for(int i = 0; i < 400 && publish.thread_upload != null && (publish.thread_upload.IsAlive || !(publish.btnDone.Enabled || publish.btnPublish.Enabled)); i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(50);
+			}
+			Application.DoEvents();
+			return publish;
+		}
+
+		[Fact]
+		public void PublishUploadsTheGalleryAndDoneRemembersThePassword()
+		{
+			string gallery = WebGallery();
+
+			frmPublish publish = Publish(gallery, "secret", "my trip", false);
+			((CheckBox)Answers.Get(publish, "chxbxRememberPass")).Checked = true;
+			Assert.EndsWith("GALLERY UPLOAD FINISHED.", publish.txtStatus.Text);
+			Assert.True(((ProgressBar)Answers.Get(publish, "prgBarPerAll")).Value > 0);
+			Assert.True(publish.prgBarPerFile.Maximum > 0);
+			App.Click(publish, "btnDone");
+
+			string remote = Path.Combine(this.ftp.Root, "my_trip");
+			foreach(string file in new string[] {"index.html", "photogallery.swf", "photosindex.xml", "swfobject.js", "a.jpg", "b.jpg", "thumbnails/a.jpg", "thumbnails/b.jpg"})
+			{
+				Assert.True(File.Exists(Path.Combine(remote, file)), file);
+			}
+			XmlNode stored = App.Xml(App.Settings).SelectSingleNode("/settings/publish");
+			Assert.Equal("127.0.0.1", stored.Attributes["server"].Value);
+			Assert.Equal("true", stored.Attributes["remember"].Value);
+			Assert.DoesNotContain("secret", stored.Attributes["pass"].Value);
+
+			frmPublish again = new frmPublish();
+			again.Show();
+			Assert.Equal("secret", ((TextBox)Answers.Get(again, "txtPassword")).Text);
+			Assert.Equal("gallery", ((TextBox)Answers.Get(again, "txtUserName")).Text);
+			again.Close();
+		}
+
+		[Fact]
+		public void PublishingAgainWithDeleteLeavesJustTheNewUpload()
+		{
+			string gallery = WebGallery();
+			string remote = Path.Combine(this.ftp.Root, "again");
+			Directory.CreateDirectory(Path.Combine(remote, "thumbnails/old"));
+			File.WriteAllText(Path.Combine(remote, "old.jpg"), "old");
+			File.WriteAllText(Path.Combine(remote, "thumbnails/old/old.jpg"), "old");
+
+			Answers answers = new Answers();
+			frmPublish publish = Publish(gallery, "secret", "again", true);
+			answers.Dispose();
+
+			Assert.Equal(1, answers.Messages.Count);
+			Assert.EndsWith("GALLERY UPLOAD FINISHED.", publish.txtStatus.Text);
+			Assert.False(File.Exists(Path.Combine(remote, "old.jpg")));
+			Assert.False(Directory.Exists(Path.Combine(remote, "thumbnails/old")));
+			Assert.True(File.Exists(Path.Combine(remote, "thumbnails/a.jpg")));
+			publish.Close();
+		}
+
+		[Fact]
+		public void EmptyDirectoryAsksAndYesUploadsIntoTheServersFolder()
+		{
+			string gallery = WebGallery();
+			File.Delete(Path.Combine(this.ftp.Root, "photosindex.xml"));
+
+			Answers answers = new Answers();
+			answers.Click(typeof(frmUploadMissingDir), "Yes");
+			frmPublish publish = Publish(gallery, "secret", "", false);
+			answers.Dispose();
+
+			Assert.False(answers.Pending);
+			Assert.EndsWith("GALLERY UPLOAD FINISHED.", publish.txtStatus.Text);
+			Assert.True(File.Exists(Path.Combine(this.ftp.Root, "photosindex.xml")));
+			publish.Close();
+		}
+
+		[Theory]
+		[InlineData("", "You did not enter your password.")]
+		[InlineData("wrong", "530 ")]
+		public void RefusedPasswordIsShownAndPublishStaysEnabled(string password, string status)
+		{
+			frmPublish publish = Publish(WebGallery(), password, "refused", false);
+
+			Assert.Contains(status, publish.txtStatus.Text);
+			Assert.True(publish.btnPublish.Enabled);
+			Assert.False(Directory.Exists(Path.Combine(this.ftp.Root, "refused")));
+			publish.Close();
+		}
+	}
+}
