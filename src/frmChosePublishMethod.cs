@@ -146,10 +146,11 @@ namespace Instant_Photo_Publisher
 			{
 				frmPublish fPublish = new frmPublish();
 				fPublish.directory = this.directoryForWeb;
-				// The directory is handed to the upload window before this form is disposed, and
-				// that window then runs modally on its own.
-				this.Dispose();
+				// The directory is handed to the upload window, which runs modally while this form
+				// is hidden; this form closes after it.
+				this.Hide();
 				fPublish.ShowDialog();
+				this.Close();
 			}
 			else if(rbtnPublishToFolder.Checked == true)
 			{

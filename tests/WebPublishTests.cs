@@ -55,18 +55,27 @@ namespace Instant_Photo_Publisher.Tests
 			return publish;
 		}
 
+		private Answers answers;
+		private int polls;
+		private string status;
+		private int overall;
+		private int fileMaximum;
+
 		[Fact]
-		public void PublishUploadsTheGalleryAndDoneRemembersThePassword()
+		public void PublishToTheWebUploadsTheGalleryAndDoneRemembersThePassword()
 		{
-			string gallery = WebGallery();
+			frmMain main = App.Start();
+			App.SavedGallery(main, App.Images(App.NewFolder(), 40, 30, "a.jpg", "b.png"));
 
-			frmPublish publish = Publish(gallery, "secret", "my trip", false);
-			((CheckBox)Answers.Get(publish, "chxbxRememberPass")).Checked = true;
-			Assert.EndsWith("GALLERY UPLOAD FINISHED.", publish.txtStatus.Text);
-			Assert.True(((ProgressBar)Answers.Get(publish, "prgBarPerAll")).Value > 0);
-			Assert.True(publish.prgBarPerFile.Maximum > 0);
-			App.Click(publish, "btnDone");
+			this.answers = new Answers();
+			this.answers.Act(typeof(frmChosePublishMethod), new EventHandler(this.ChooseWeb));
+			this.answers.Act(typeof(frmPublish), new EventHandler(this.FillInAndPublish));
+			App.Click(main, "btnPublish");
+			this.answers.Dispose();
+			main.Close();
 
+			Assert.EndsWith("GALLERY UPLOAD FINISHED.", this.status);
+			Assert.True(this.overall > 0 && this.fileMaximum > 0);
 			string remote = Path.Combine(this.ftp.Root, "my_trip");
 			foreach(string file in new string[] {"index.html", "photogallery.swf", "photosindex.xml", "swfobject.js", "a.jpg", "b.jpg", "thumbnails/a.jpg", "thumbnails/b.jpg"})
 			{
@@ -82,6 +91,38 @@ namespace Instant_Photo_Publisher.Tests
 			Assert.Equal("secret", ((TextBox)Answers.Get(again, "txtPassword")).Text);
 			Assert.Equal("gallery", ((TextBox)Answers.Get(again, "txtUserName")).Text);
 			again.Close();
+		}
+
+		private void ChooseWeb(object sender, EventArgs e)
+		{
+			((RadioButton)Answers.Get(sender, "rbtnToTheWeb")).Checked = true;
+			App.Click(sender, "btnOK");
+		}
+
+		private void FillInAndPublish(object sender, EventArgs e)
+		{
+			((TextBox)Answers.Get(sender, "txtServerName")).Text = "127.0.0.1";
+			((TextBox)Answers.Get(sender, "txtUserName")).Text = "gallery";
+			((TextBox)Answers.Get(sender, "txtPassword")).Text = "secret";
+			((TextBox)Answers.Get(sender, "txtDirectory")).Text = "my trip";
+			((CheckBox)Answers.Get(sender, "chxbxRememberPass")).Checked = true;
+			App.Click(sender, "btnPublish");
+			this.answers.Act(typeof(frmPublish), new EventHandler(this.DoneWhenUploaded));
+		}
+
+		/// <summary>Clicks Done once the upload has finished; gives up after 30 seconds.</summary>
+		private void DoneWhenUploaded(object sender, EventArgs e)
+		{
+			frmPublish publish = (frmPublish)sender;
+			if(!publish.btnDone.Enabled && this.polls++ < 600)
+			{
+				this.answers.Act(typeof(frmPublish), new EventHandler(this.DoneWhenUploaded));
+				return;
+			}
+			this.status = publish.txtStatus.Text;
+			this.overall = ((ProgressBar)Answers.Get(publish, "prgBarPerAll")).Value;
+			this.fileMaximum = publish.prgBarPerFile.Maximum;
+			App.Click(publish, "btnDone");
 		}
 
 		[Fact]
