@@ -30,6 +30,21 @@ namespace Instant_Photo_Publisher.Tests
 			((Button)Answers.Get(form, button)).PerformClick();
 		}
 
+		/// <summary>
+		/// Clicks a button whose handler ends by opening a page. Mono here has no browser to hand
+		/// it to, so that last step throws Win32Exception, after the work is done.
+		/// </summary>
+		public static void ClickOpeningPage(object form, string button)
+		{
+			try
+			{
+				Click(form, button);
+			}
+			catch(System.ComponentModel.Win32Exception)
+			{
+			}
+		}
+
 		public static object Call(object obj, string method, params object[] args)
 		{
 			try

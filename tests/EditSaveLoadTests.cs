@@ -70,5 +70,22 @@ namespace Instant_Photo_Publisher.Tests
 			Assert.Equal("666666", Answers.Get(loaded, "applicationBackColor"));
 			loaded.Close();
 		}
+
+		[Fact]
+		public void SaveIntoASourceFolderIsRefused()
+		{
+			string photos = App.Images(App.NewFolder(), 40, 30, "a.jpg");
+			frmMain main = App.Start();
+			App.CreateGallery(main, "Trip", photos);
+
+			Answers answers = new Answers();
+			answers.Folder((FolderBrowserDialog)Answers.Get(main, "folderBrowserDialog1"), photos);
+			App.Click(main, "btnSaveThumb");
+			answers.Dispose();
+
+			Assert.StartsWith("Can not save file(s) in image source folder.", (string)answers.Messages[0]);
+			Assert.False(File.Exists(Path.Combine(photos, "photosource.jpp")));
+			main.Close();
+		}
 	}
 }

@@ -46,5 +46,29 @@ namespace Instant_Photo_Publisher.Tests
 			Assert.Equal(new object[] {"Image with same name: a.png exists in gallery."}, answers.Messages.ToArray());
 			main.Close();
 		}
+
+		[Fact]
+		public void TrialGalleryHoldsAtMostThirtyImages()
+		{
+			string[] names = new string[32];
+			for(int i = 0; i < names.Length; i++)
+			{
+				names[i] = "p" + i + ".jpg";
+			}
+			string photos = App.Images(App.NewFolder(), 8, 8, names);
+			string more = App.Images(App.NewFolder(), 8, 8, "extra.jpg");
+			frmMain main = App.Start();
+			App.CreateGallery(main, "Trip", photos);
+			Assert.Equal(30, main.thumbnails.Count);
+
+			Answers answers = new Answers();
+			answers.Files((OpenFileDialog)Answers.Get(main, "openFileDialog1"), Path.Combine(more, "extra.jpg"));
+			App.Click(main, "btnAddImage");
+			answers.Dispose();
+
+			Assert.Equal(30, main.thumbnails.Count);
+			Assert.StartsWith("The TRIAL version of the gallery is limited to 30 images.", (string)answers.Messages[0]);
+			main.Close();
+		}
 	}
 }

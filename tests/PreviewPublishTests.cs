@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -21,14 +20,7 @@ namespace Instant_Photo_Publisher.Tests
 			string gallery = App.SavedGallery(main, App.Images(App.NewFolder(), 1200, 900, "a.jpg", "b.png", "c.bmp"));
 
 			Answers answers = new Answers();
-			try
-			{
-				App.Click(main, "btnPreview");
-			}
-			catch(Win32Exception)
-			{
-				// No browser here to open index.html: the files are written before.
-			}
+			App.ClickOpeningPage(main, "btnPreview");
 			answers.Dispose();
 
 			Assert.Empty(answers.Messages);
@@ -43,6 +35,30 @@ namespace Instant_Photo_Publisher.Tests
 			{
 				Assert.True(File.Exists(Path.Combine(gallery, viewer)), viewer);
 			}
+			main.Close();
+		}
+
+		[Fact]
+		public void WithoutRecompressJpegsAreOnlyResizedAndAMissingOneIsReported()
+		{
+			File.Delete(App.Settings);
+			frmMain main = App.Start();
+			XmlDocument settings = App.Xml(App.Settings);
+			settings.SelectSingleNode("/settings/quality/@recompress").Value = "False";
+			settings.Save(App.Settings);
+			string photos = App.Images(App.NewFolder(), 40, 30, "small.jpg", "gone.jpg");
+			App.Images(photos, 1200, 900, "big.jpg");
+			string gallery = App.SavedGallery(main, photos);
+			File.Delete(Path.Combine(photos, "gone.jpg"));
+
+			Answers answers = new Answers();
+			App.ClickOpeningPage(main, "btnPreview");
+			answers.Dispose();
+
+			Assert.Equal(new object[] {"Main image: gone.jpg is missing. Galley will be saved without it."}, answers.Messages.ToArray());
+			Assert.Equal(File.ReadAllBytes(Path.Combine(photos, "small.jpg")), File.ReadAllBytes(Path.Combine(gallery, "small.jpg")));
+			Assert.Equal(1024, Image.FromFile(Path.Combine(gallery, "big.jpg")).Width);
+			Assert.Equal(2, App.Xml(Path.Combine(gallery, "photosindex.xml")).SelectNodes("//photoinfo").Count);
 			main.Close();
 		}
 
@@ -79,14 +95,7 @@ namespace Instant_Photo_Publisher.Tests
 		{
 			frmMain main = App.Start();
 			Answers answers = new Answers();
-			try
-			{
-				App.Click(main, "btnHelp");
-			}
-			catch(Win32Exception)
-			{
-				// No browser here to open the page that was found.
-			}
+			App.ClickOpeningPage(main, "btnHelp");
 			answers.Dispose();
 
 			Assert.Empty(answers.Messages);

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -22,14 +21,7 @@ namespace Instant_Photo_Publisher.Tests
 		{
 			frmMain main = App.Start();
 			string gallery = App.SavedGallery(main, App.Images(App.NewFolder(), 40, 30, "a.jpg", "b.png"));
-			try
-			{
-				App.Click(main, "btnPreview");
-			}
-			catch(Win32Exception)
-			{
-				// No browser here to open index.html.
-			}
+			App.ClickOpeningPage(main, "btnPreview");
 			main.Close();
 			return gallery;
 		}
