@@ -993,7 +993,7 @@ namespace Instant_Photo_Publisher
 						break;
 					}
 
-					// Takes the part after the last directory separator, so the test compares names only,
+					// Takes the part after the last separator, so the test compares names only,
 					// not folders.
 					string fileName = openFileDialog1.FileNames[i].Substring(openFileDialog1.FileNames[i].LastIndexOf(Path.DirectorySeparatorChar)+1);
 					if (!CheckImageExistance(fileName))

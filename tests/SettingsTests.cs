@@ -38,6 +38,32 @@ namespace Instant_Photo_Publisher.Tests
 			App.Click(settings, "btnSaveQuality");
 		}
 
+		[Fact]
+		public void CategoriesTabRemovesTheSelectedCategory()
+		{
+			frmMain main = App.Start();
+			App.CreateGallery(main, "Trip", App.Images(App.NewFolder(), 40, 30, "a.jpg"));
+			((ThumbImage)main.thumbnails[0]).AddCategory("Keep");
+			((ThumbImage)main.thumbnails[0]).AddCategory("Drop");
+
+			Answers answers = new Answers();
+			answers.Act(typeof(frmSettings), new EventHandler(RemoveDrop));
+			App.Click(main, "btnSettings");
+			answers.Dispose();
+
+			XmlNode categories = App.Xml(App.Settings).SelectSingleNode("/settings/categories");
+			Assert.NotNull(categories.SelectSingleNode("category[@name='Keep']"));
+			Assert.Null(categories.SelectSingleNode("category[@name='Drop']"));
+			main.Close();
+		}
+
+		private static void RemoveDrop(object sender, EventArgs e)
+		{
+			((ListBox)Answers.Get(sender, "lstbCategories")).SelectedItem = "Drop";
+			App.Click(sender, "btnRemoveCat");
+			App.Click(sender, "btnCloseSett");
+		}
+
 		[Theory]
 		[InlineData("0", "Pozitive value only in resize field.")]
 		[InlineData("big", "Incorrect numeric format in resize field.")]
