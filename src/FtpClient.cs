@@ -44,17 +44,15 @@ namespace Instant_Photo_Publisher
 				this.Fail(ex.Message);
 			}
 			this.reader = new StreamReader(this.control.GetStream(), Encoding.UTF8);
-			if(this.ReadReply() >= 400)
-			{
-				this.Fail(this.reply);
-			}
-			if(this.Command("USER " + this.user) == 331)
+			this.Check(this.ReadReply());
+			int code = this.Command("USER " + this.user);
+			if(code == 331)
 			{
 				this.Send("PASS " + this.pass);
 			}
-			else if(this.reply[0] != '2')
+			else
 			{
-				this.Fail(this.reply);
+				this.Check(code);
 			}
 			this.Send("TYPE I");
 		}
@@ -65,9 +63,10 @@ namespace Instant_Photo_Publisher
 		/// </summary>
 		public void MakeDir(string name)
 		{
-			if(this.Command("MKD " + name) >= 400 && this.reply.StartsWith("550") == false)
+			int code = this.Command("MKD " + name);
+			if(code != 550)
 			{
-				this.Fail(this.reply);
+				this.Check(code);
 			}
 		}
 
@@ -112,10 +111,7 @@ namespace Instant_Photo_Publisher
 			}
 			file.Close();
 			data.Close();
-			if(this.ReadReply() >= 400)
-			{
-				this.Fail(this.reply);
-			}
+			this.Check(this.ReadReply());
 		}
 
 		public void Close()
@@ -159,10 +155,7 @@ namespace Instant_Photo_Publisher
 				names.Add(line.Substring(line.LastIndexOf('/') + 1));
 			}
 			data.Close();
-			if(this.ReadReply() >= 400)
-			{
-				this.Fail(this.reply);
-			}
+			this.Check(this.ReadReply());
 			return names;
 		}
 
@@ -184,7 +177,15 @@ namespace Instant_Photo_Publisher
 		/// </summary>
 		private void Send(string command)
 		{
-			if(this.Command(command) >= 400)
+			this.Check(this.Command(command));
+		}
+
+		/// <summary>
+		/// A reply code of 400 or more is a refusal.
+		/// </summary>
+		private void Check(int code)
+		{
+			if(code >= 400)
 			{
 				this.Fail(this.reply);
 			}
