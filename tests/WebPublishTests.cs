@@ -138,20 +138,23 @@ namespace Instant_Photo_Publisher.Tests
 			publish.Close();
 		}
 
-		[Fact]
-		public void EmptyDirectoryAsksAndYesUploadsIntoTheServersFolder()
+		[Theory]
+		[InlineData("Yes", true)]
+		[InlineData("No", false)]
+		public void EmptyDirectoryAsksWhetherToUploadIntoTheServersFolder(string answer, bool uploaded)
 		{
 			string gallery = WebGallery();
 			File.Delete(Path.Combine(this.ftp.Root, "photosindex.xml"));
 
 			Answers answers = new Answers();
-			answers.Click(typeof(frmUploadMissingDir), "Yes");
+			answers.Click(typeof(frmUploadMissingDir), answer);
 			frmPublish publish = Publish(gallery, "secret", "", false);
 			answers.Dispose();
 
 			Assert.False(answers.Pending);
-			Assert.EndsWith("GALLERY UPLOAD FINISHED.", publish.txtStatus.Text);
-			Assert.True(File.Exists(Path.Combine(this.ftp.Root, "photosindex.xml")));
+			Assert.Equal(uploaded, File.Exists(Path.Combine(this.ftp.Root, "photosindex.xml")));
+			Assert.Equal(uploaded, publish.txtStatus.Text.EndsWith("GALLERY UPLOAD FINISHED."));
+			Assert.Equal(!uploaded, publish.btnPublish.Enabled);
 			publish.Close();
 		}
 
