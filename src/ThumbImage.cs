@@ -216,7 +216,8 @@ namespace Instant_Photo_Publisher
 		/// </summary>
 		public void ConvertToJpg(string source, string destination, int quality, string resize)
 		{
-			Bitmap image = this.ReadImage(source, this.ResizeLimit(resize), this.ResizeLimit(resize), true);
+			int limit = this.ResizeLimit(resize);
+			Bitmap image = this.ReadImage(source, limit, limit, true);
 			EncoderParameters parameters = new EncoderParameters(1);
 			parameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)quality);
 			this.SaveJpg(image, destination, parameters);
@@ -229,7 +230,8 @@ namespace Instant_Photo_Publisher
 		/// </summary>
 		public void ResizeOnly(string source, string destination, string resize)
 		{
-			Bitmap image = this.ReadImage(source, this.ResizeLimit(resize), this.ResizeLimit(resize), true);
+			int limit = this.ResizeLimit(resize);
+			Bitmap image = this.ReadImage(source, limit, limit, true);
 			if(image.Width != this.imageWidth || image.Height != this.imageHeight)
 			{
 				this.SaveJpg(image, destination, null);
