@@ -747,6 +747,23 @@ namespace Instant_Photo_Publisher
 			pnlThumbs.AutoScrollPosition=new Point(0,-scrollPos);
 		}
 		
+		/// <summary>
+		/// The folder's files of one image type, whatever the case of the extension: Mono matches
+		/// a search pattern such as "*.jpg" by case, Windows does not.
+		/// </summary>
+		public static FileInfo[] GetImages(DirectoryInfo folder, string pattern)
+		{
+			ArrayList images = new ArrayList();
+			foreach(FileInfo file in folder.GetFiles())
+			{
+				if(String.Compare(file.Extension, pattern.Substring(1), true) == 0)
+				{
+					images.Add(file);
+				}
+			}
+			return (FileInfo[])images.ToArray(typeof(FileInfo));
+		}
+
 		public void RefreshThumbs()
 		{
 			if(dir != null)
@@ -756,11 +773,11 @@ namespace Instant_Photo_Publisher
 				
 				// The maximum counts every matching file across all six patterns, but at most 30
 				// thumbnails are added, so the bar can stop short.
-				progress.prgBar1.Maximum = (dir.GetFiles("*.jpg").Length + dir.GetFiles("*.bmp").Length + dir.GetFiles("*.gif").Length + dir.GetFiles("*.png").Length + dir.GetFiles("*.tif").Length + dir.GetFiles("*.tiff").Length);
+				progress.prgBar1.Maximum = (GetImages(dir, "*.jpg").Length + GetImages(dir, "*.bmp").Length + GetImages(dir, "*.gif").Length + GetImages(dir, "*.png").Length + GetImages(dir, "*.tif").Length + GetImages(dir, "*.tiff").Length);
 				progress.prgBar1.Step=1;
 				pnlThumbs.Visible = false;
 
-				foreach(FileInfo file in dir.GetFiles("*.jpg"))
+				foreach(FileInfo file in GetImages(dir, "*.jpg"))
 				{
 					// The trial limit of 30 counts every thumbnail in the gallery. The list is not
 					// cleared between folders, so later folders add only up to the remaining room.
@@ -774,7 +791,7 @@ namespace Instant_Photo_Publisher
 					}
 				}
 				
-				foreach(FileInfo file in dir.GetFiles("*.bmp"))
+				foreach(FileInfo file in GetImages(dir, "*.bmp"))
 				{
 					if(thumbnails.Count<30)
 					{
@@ -786,7 +803,7 @@ namespace Instant_Photo_Publisher
 					}
 				}
 				
-				foreach(FileInfo file in dir.GetFiles("*.gif"))
+				foreach(FileInfo file in GetImages(dir, "*.gif"))
 				{
 					if(thumbnails.Count<30)
 					{
@@ -797,7 +814,7 @@ namespace Instant_Photo_Publisher
 						this.Refresh();
 					}
 				}
-				foreach(FileInfo file in dir.GetFiles("*.png"))
+				foreach(FileInfo file in GetImages(dir, "*.png"))
 				{
 					if(thumbnails.Count<30)
 					{
@@ -809,7 +826,7 @@ namespace Instant_Photo_Publisher
 					}
 				}
 				
-				foreach(FileInfo file in dir.GetFiles("*.tif"))
+				foreach(FileInfo file in GetImages(dir, "*.tif"))
 				{
 					if(thumbnails.Count<30)
 					{
@@ -821,7 +838,7 @@ namespace Instant_Photo_Publisher
 					}
 				}
 
-				foreach(FileInfo file in dir.GetFiles("*.tiff"))
+				foreach(FileInfo file in GetImages(dir, "*.tiff"))
 				{
 					if(thumbnails.Count<30)
 					{
@@ -971,7 +988,7 @@ namespace Instant_Photo_Publisher
 		private void btnAddImage_Click(object sender, System.EventArgs e)
 		{
 			openFileDialog1.FileName= "";
-			openFileDialog1.Filter	= "JPG files|*.jpg|BMP files|*.bmp|GIF files|*.gif|PNG files|*.png|TIFF files|*.tiff;*.tif|All images|*.bmp;*.gif;*.jpg;*.png;*.tiff;*.tif";
+			openFileDialog1.Filter	= "JPG files|*.jpg;*.JPG|BMP files|*.bmp;*.BMP|GIF files|*.gif;*.GIF|PNG files|*.png;*.PNG|TIFF files|*.tiff;*.tif;*.TIFF;*.TIF|All images|*.bmp;*.gif;*.jpg;*.png;*.tiff;*.tif;*.BMP;*.GIF;*.JPG;*.PNG;*.TIFF;*.TIF";
 			openFileDialog1.Multiselect = true;
 			this.MaximizeBox=true;
 			progress.prgBar1.Value=0;
@@ -1185,7 +1202,7 @@ namespace Instant_Photo_Publisher
 					// and resized, and the output names are lower-cased.
 					if (recompressJpeg=="True")
 					{
-						thumbOne.ConvertToJpg(thumbOne.fileName.ToLower(),
+						thumbOne.ConvertToJpg(thumbOne.fileName,
 							folderBrowserDialog1.SelectedPath+"\\"+thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)).ToLower(),
 							Convert.ToInt32(imageQuality),
 							resize);
@@ -1228,7 +1245,7 @@ namespace Instant_Photo_Publisher
 							// name at the destination.
 							if(!System.IO.File.Exists(folderBrowserDialog1.SelectedPath+"\\"+thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)+1)))
 							{
-								System.IO.File.Copy(thumbOne.fileName.ToLower(),
+								System.IO.File.Copy(thumbOne.fileName,
 									folderBrowserDialog1.SelectedPath + "\\" + thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)+1).ToLower(),
 									true);				
 							}

@@ -286,11 +286,11 @@ namespace Instant_Photo_Publisher
 				System.IO.DirectoryInfo dinfo = new System.IO.DirectoryInfo(fldBrowse.SelectedPath);
 				// A folder qualifies if it holds at least one file with any of the six image
 				// extensions; subfolders are not searched.
-				if(dinfo.GetFiles("*.jpg").Length != 0 || dinfo.GetFiles("*.bmp").Length != 0 || dinfo.GetFiles("*.gif").Length != 0 || dinfo.GetFiles("*.png").Length != 0 || dinfo.GetFiles("*.tif").Length != 0 || dinfo.GetFiles("*.tiff").Length != 0)
+				if(frmMain.GetImages(dinfo, "*.jpg").Length != 0 || frmMain.GetImages(dinfo, "*.bmp").Length != 0 || frmMain.GetImages(dinfo, "*.gif").Length != 0 || frmMain.GetImages(dinfo, "*.png").Length != 0 || frmMain.GetImages(dinfo, "*.tif").Length != 0 || frmMain.GetImages(dinfo, "*.tiff").Length != 0)
 				{
 					//checking the trial version limits - 30 images
 					
-					if(dinfo.GetFiles("*.jpg").Length + dinfo.GetFiles("*.bmp").Length + dinfo.GetFiles("*.gif").Length + dinfo.GetFiles("*.png").Length + dinfo.GetFiles("*.tif").Length + dinfo.GetFiles("*.tiff").Length > 30)
+					if(frmMain.GetImages(dinfo, "*.jpg").Length + frmMain.GetImages(dinfo, "*.bmp").Length + frmMain.GetImages(dinfo, "*.gif").Length + frmMain.GetImages(dinfo, "*.png").Length + frmMain.GetImages(dinfo, "*.tif").Length + frmMain.GetImages(dinfo, "*.tiff").Length > 30)
 					{
 						// The count covers only this folder, not the whole list, and the folder is
 						// still added; this branch only warns.

@@ -482,7 +482,7 @@ namespace Instant_Photo_Publisher
 			foreach(FileInfo file in dirInfo.GetFiles("*.jpg"))
 			{
 				SendToMain("Uploading file: " + file.Name + ".... ");
-				ftp.Upload(file.FullName.ToLower());
+				ftp.Upload(file.FullName);
 				SendToMain("DONE " + "\r\n");
 
 				thread_controls = new Thread(new ThreadStart(this.ProgressValue));
@@ -501,7 +501,7 @@ namespace Instant_Photo_Publisher
 			foreach(FileInfo file in dirInfo.GetFiles("*.jpg"))
 			{
 				SendToMain("Uploading file: " + file.Name + ".... ");
-				ftp.Upload(file.FullName.ToLower());
+				ftp.Upload(file.FullName);
 				SendToMain("DONE " + "\r\n");
 
 				thread_controls = new Thread(new ThreadStart(this.ProgressValue));

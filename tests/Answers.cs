@@ -15,6 +15,8 @@ namespace Instant_Photo_Publisher.Tests
 		public ArrayList Messages = new ArrayList();
 		private ArrayList queue = new ArrayList();
 		private Timer timer = new Timer();
+		private int waited;
+		private int listed;
 
 		public Answers()
 		{
@@ -41,9 +43,13 @@ namespace Instant_Photo_Publisher.Tests
 			this.queue.Add(new object[] {dialog, path});
 		}
 
-		/// <summary>Picks the files (several quoted) in the open file dialog.</summary>
-		public void Files(OpenFileDialog dialog, string names)
+		/// <summary>
+		/// Picks the named files of folder in the open file dialog's list, as a user does, so only
+		/// files that its filter lists can be picked; cancels when one is not listed.
+		/// </summary>
+		public void Files(OpenFileDialog dialog, string folder, params string[] names)
 		{
+			dialog.InitialDirectory = folder;
 			this.queue.Add(new object[] {dialog, names});
 		}
 
@@ -93,18 +99,45 @@ namespace Instant_Photo_Publisher.Tests
 			}
 			else if(((Form)Get(answer[0], "form")).Visible)
 			{
-				this.queue.RemoveAt(0);
 				if(answer[0] is FolderBrowserDialog)
 				{
+					this.queue.RemoveAt(0);
 					((FolderBrowserDialog)answer[0]).SelectedPath = (string)answer[1];
 					((Button)Get(answer[0], "okButton")).PerformClick();
+					return;
 				}
-				else
+				// A worker thread fills the dialog's list, then another draws the thumbnails of its
+				// images, and closing the dialog meanwhile can deadlock Mono: the files are opened
+				// half a second after all are listed, or the dialog is cancelled after three seconds.
+				bool picked = PickFiles((ListView)Get(answer[0], "mwfFileView"), (string[])answer[1]);
+				this.waited++;
+				if(picked)
 				{
-					((ComboBox)Get(answer[0], "fileNameComboBox")).Text = (string)answer[1];
-					((Button)Get(answer[0], "openSaveButton")).PerformClick();
+					this.listed++;
+				}
+				if(this.listed == 10 || this.waited == 60)
+				{
+					this.queue.RemoveAt(0);
+					this.waited = 0;
+					this.listed = 0;
+					((Button)Get(answer[0], picked ? "openSaveButton" : "cancelButton")).PerformClick();
 				}
 			}
+		}
+
+		/// <summary>Selects the listed files of these names; false when one is not listed.</summary>
+		private static bool PickFiles(ListView view, string[] names)
+		{
+			int picked = 0;
+			foreach(ListViewItem item in view.Items)
+			{
+				item.Selected = Array.IndexOf(names, item.Text) >= 0;
+				if(item.Selected)
+				{
+					picked++;
+				}
+			}
+			return picked == names.Length;
 		}
 
 		private delegate void AnswerCallback(Form form, object answer);

@@ -59,7 +59,7 @@ namespace Instant_Photo_Publisher.Tests
 
 		public static string NewFolder()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			string folder = Path.Combine(Path.GetTempPath(), "Photos " + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
 			return folder;
 		}

@@ -55,7 +55,7 @@ namespace Instant_Photo_Publisher.Tests
 
 			frmMain loaded = App.Start();
 			answers = new Answers();
-			answers.Files((OpenFileDialog)Answers.Get(loaded, "openFileDialog1"), Path.Combine(gallery, "photosource.jpp"));
+			answers.Files((OpenFileDialog)Answers.Get(loaded, "openFileDialog1"), gallery, "photosource.jpp");
 			App.Click(loaded, "btnLoadGallery");
 			answers.Dispose();
 

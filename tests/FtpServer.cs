@@ -17,7 +17,7 @@ namespace Instant_Photo_Publisher.Tests
 
 		public FtpServer()
 		{
-			ProcessStartInfo start = new ProcessStartInfo("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 21 -w -d " + this.Root + " -u gallery -P secret");
+			ProcessStartInfo start = new ProcessStartInfo("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p 21 -w -d \"" + this.Root + "\" -u gallery -P secret");
 			start.UseShellExecute = false;
 			start.RedirectStandardError = true;
 			this.server = Process.Start(start);

@@ -12,7 +12,7 @@ namespace Instant_Photo_Publisher.Tests
 		[Fact]
 		public void CreateGalleryShowsAThumbnailForEachImage()
 		{
-			string photos = App.Images(App.NewFolder(), 400, 200, "a.jpg", "b.png", "c.bmp");
+			string photos = App.Images(App.NewFolder(), 400, 200, "A.JPG", "b.png", "c.bmp");
 			frmMain main = App.Start();
 
 			App.CreateGallery(main, "Trip", photos);
@@ -32,17 +32,19 @@ namespace Instant_Photo_Publisher.Tests
 		public void AddImagesAddsANewPhotoAndRefusesOneOfTheSameName()
 		{
 			string photos = App.Images(App.NewFolder(), 40, 30, "a.jpg");
-			string more = App.Images(App.NewFolder(), 40, 30, "a.png", "d.jpg");
+			string more = App.Images(App.NewFolder(), 40, 30, "a.png", "D.JPG");
 			frmMain main = App.Start();
 			App.CreateGallery(main, "Trip", photos);
 
+			OpenFileDialog dialog = (OpenFileDialog)Answers.Get(main, "openFileDialog1");
+			dialog.FilterIndex = 6; // All images
 			Answers answers = new Answers();
-			answers.Files((OpenFileDialog)Answers.Get(main, "openFileDialog1"), "\"" + Path.Combine(more, "a.png") + "\" \"" + Path.Combine(more, "d.jpg") + "\"");
+			answers.Files(dialog, more, "a.png", "D.JPG");
 			App.Click(main, "btnAddImage");
 			answers.Dispose();
 
 			Assert.Equal(2, main.thumbnails.Count);
-			Assert.Equal(Path.Combine(more, "d.jpg"), ((ThumbImage)main.thumbnails[1]).fileName);
+			Assert.Equal(Path.Combine(more, "D.JPG"), ((ThumbImage)main.thumbnails[1]).fileName);
 			Assert.Equal(new object[] {"Image with same name: a.png exists in gallery."}, answers.Messages.ToArray());
 			main.Close();
 		}
@@ -62,7 +64,7 @@ namespace Instant_Photo_Publisher.Tests
 			Assert.Equal(30, main.thumbnails.Count);
 
 			Answers answers = new Answers();
-			answers.Files((OpenFileDialog)Answers.Get(main, "openFileDialog1"), Path.Combine(more, "extra.jpg"));
+			answers.Files((OpenFileDialog)Answers.Get(main, "openFileDialog1"), more, "extra.jpg");
 			App.Click(main, "btnAddImage");
 			answers.Dispose();
 
