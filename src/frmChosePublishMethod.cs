@@ -216,7 +216,8 @@ namespace Instant_Photo_Publisher
 					catch(IOException)
 					{
 						MessageBox.Show("Problems during saving process, please chose another folder.");
-						
+						this.progress.Close();
+						return;
 					}
 					// File.Copy does not create folders, so this folder has to exist before any
 					// thumbnail path inside it is copied.
@@ -231,16 +232,20 @@ namespace Instant_Photo_Publisher
 							//catching possible exceptions that might occure during the copy process
 							try
 							{
-								// The photo and its thumbnail share one try, so if the photo copy
-								// fails its thumbnail is skipped without a message. Target names
+								// The photo and its thumbnail share one try, and a failed copy of
+								// either stops the publish with a message. Target names
 								// are lowercased; source names are used as stored. A photoinfo
 								// node without a filename or thumbnail attribute throws a
 								// NullReferenceException, which this catch does not handle.
 								File.Copy(this.directoryForWeb+"\\"+galleryDoc.DocumentElement.ChildNodes[countX].Attributes.GetNamedItem("filename").Value, this.folderBrowserDialog1.SelectedPath+"\\"+galleryDoc.DocumentElement.ChildNodes[countX].Attributes.GetNamedItem("filename").Value.ToLower(), true);
 								File.Copy(this.directoryForWeb+"\\"+galleryDoc.DocumentElement.ChildNodes[countX].Attributes.GetNamedItem("thumbnail").Value,this.folderBrowserDialog1.SelectedPath+"\\"+galleryDoc.DocumentElement.ChildNodes[countX].Attributes.GetNamedItem("thumbnail").Value.ToLower(), true);
+								this.progress.prgBar1.PerformStep();
 							}
 							catch(IOException)
 							{
+								MessageBox.Show("Problems during saving process, please chose another folder.");
+								this.progress.Close();
+								return;
 							}
 							
 						}

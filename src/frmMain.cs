@@ -483,6 +483,8 @@ namespace Instant_Photo_Publisher
 						}
 						catch (UnauthorizedAccessException)
 						{
+							progress.Close();
+							isBtnSaveClicked_photosource = false;
 							MessageBox.Show("Can not save file(s), directory or file is read-only.","File access");
 						}
 					}
@@ -570,7 +572,6 @@ namespace Instant_Photo_Publisher
 			// fetched while it loads.
 			xmlDoc.XmlResolver = null;
 			GetThumbProp();
-			thumbnails.Clear();
 			openFileDialog1.FileName = "Please chose a photosource.jpp file ";
 			openFileDialog1.Filter	="Load gallery file|photosource.jpp";
 			progress = new frmProgress();
@@ -579,6 +580,7 @@ namespace Instant_Photo_Publisher
 			{
 				this.Refresh();
 				isBtnSaveClicked_photosource=true;
+				thumbnails.Clear();
 				if(pnlThumbs.Controls.Count!=0)
 				{
 					pnlThumbs.Controls.Clear();
@@ -1162,13 +1164,8 @@ namespace Instant_Photo_Publisher
 			// Set first, so every later Preview or Publish calls this with true.
 			areProcessedImagesSaved=true;
 			
-			// A gallery that was loaded but never saved leaves SelectedPath empty, so output goes
-			// to the folder of the loaded file. For example, "C:\gal\photosource.jpp" gives
-			// "C:\gal".
-			if (!areImagesProcessed && folderBrowserDialog1.SelectedPath == "")
-			{
-				folderBrowserDialog1.SelectedPath = openFileDialog1.FileName.Substring(0,openFileDialog1.FileName.LastIndexOf(Path.DirectorySeparatorChar));
-			}
+			// Output goes to the gallery's folder: the one it was last saved into or loaded from.
+			folderBrowserDialog1.SelectedPath = folderName;
 			
 			//check if dir exists
 			if (!System.IO.Directory.Exists(folderBrowserDialog1.SelectedPath+"\\thumbnails"))
@@ -1376,7 +1373,10 @@ namespace Instant_Photo_Publisher
 
 			// If the bitmap is less than 32 bits per pixel then return a converted ico.ToBitmap()
 			if (System.Drawing.Image.GetPixelFormatSize(bmpColor.PixelFormat) < 32)
+			{
+				bmpColor.Dispose();
 				return ico.ToBitmap();
+			}
 
 			System.Drawing.Imaging.BitmapData bitmapdata;
 			System.Drawing.Rectangle rectangle = new System.Drawing.Rectangle(0, 0, bmpColor.Width, bmpColor.Height);
@@ -1412,16 +1412,20 @@ namespace Instant_Photo_Publisher
 					break;
 			}
 			bmpColor.UnlockBits(bitmapdata);
+			System.Drawing.Bitmap alphaBitmap;
 			if (validAlphaValue == true)
 			{
 				// Copies tempBmp into a new Bitmap so the result owns its pixels instead of
 				// sharing the buffer of bmpColor.
-				return new System.Drawing.Bitmap(tempBmp);
+				alphaBitmap = new System.Drawing.Bitmap(tempBmp);
 			}
 			else
 			{
-				return new System.Drawing.Bitmap(ico.ToBitmap());
+				alphaBitmap = ico.ToBitmap();
 			}
+			tempBmp.Dispose();
+			bmpColor.Dispose();
+			return alphaBitmap;
 		}
 
 		private void btnCreateGallery_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -1434,6 +1438,8 @@ namespace Instant_Photo_Publisher
 			System.Drawing.Icon ic = new System.Drawing.Icon (myStream);
 			
 			e.Graphics.DrawIcon(ic,5,5);
+			ic.Dispose();
+			myStream.Close();
 		}
 
 		private void btnLoadGallery_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -1446,6 +1452,8 @@ namespace Instant_Photo_Publisher
 			System.Drawing.Icon ic = new System.Drawing.Icon (myStream);
 			
 			e.Graphics.DrawIcon(ic,5,5);
+			ic.Dispose();
+			myStream.Close();
 
 		}
 
@@ -1456,16 +1464,20 @@ namespace Instant_Photo_Publisher
 			Stream myStream = myAssembly.GetManifestResourceStream("Instant_Photo_Publisher.add image.ico");
 			System.Drawing.Icon ic = new System.Drawing.Icon (myStream);
 
+			System.Drawing.Bitmap bmp = IconToAlphaBitmap(ic);
 			// While firstDraw is true the icon is drawn greyed. Creating or loading a gallery
 			// clears it.
 			if(firstDraw)
 			{
-				ControlPaint.DrawImageDisabled(e.Graphics,IconToAlphaBitmap(ic),5,5,Color.FromKnownColor(System.Drawing.KnownColor.Control));
+				ControlPaint.DrawImageDisabled(e.Graphics,bmp,5,5,Color.FromKnownColor(System.Drawing.KnownColor.Control));
 			}
 			else
 			{
-				e.Graphics.DrawImage (IconToAlphaBitmap(ic),5,5);
+				e.Graphics.DrawImage (bmp,5,5);
 			}
+			bmp.Dispose();
+			ic.Dispose();
+			myStream.Close();
 
 		}
 
@@ -1476,14 +1488,18 @@ namespace Instant_Photo_Publisher
 			Stream myStream = myAssembly.GetManifestResourceStream("Instant_Photo_Publisher.save gallery.ico");
 			System.Drawing.Icon ic = new System.Drawing.Icon (myStream);
 			
+			System.Drawing.Bitmap bmp = IconToAlphaBitmap(ic);
 			if(firstDraw)
 			{
-				ControlPaint.DrawImageDisabled(e.Graphics,IconToAlphaBitmap(ic),5,5,Color.FromKnownColor(System.Drawing.KnownColor.Control));
+				ControlPaint.DrawImageDisabled(e.Graphics,bmp,5,5,Color.FromKnownColor(System.Drawing.KnownColor.Control));
 			}
 			else
 			{
-				e.Graphics.DrawImage(IconToAlphaBitmap(ic),5,5);
+				e.Graphics.DrawImage(bmp,5,5);
 			}
+			bmp.Dispose();
+			ic.Dispose();
+			myStream.Close();
 
 		}
 
@@ -1494,14 +1510,18 @@ namespace Instant_Photo_Publisher
 			Stream myStream = myAssembly.GetManifestResourceStream("Instant_Photo_Publisher.preview.ico");
 			System.Drawing.Icon ic = new System.Drawing.Icon (myStream);
 			
+			System.Drawing.Bitmap bmp = IconToAlphaBitmap(ic);
 			if(firstDraw)
 			{
-				ControlPaint.DrawImageDisabled(e.Graphics,IconToAlphaBitmap(ic),5,5,Color.FromKnownColor(System.Drawing.KnownColor.Control));
+				ControlPaint.DrawImageDisabled(e.Graphics,bmp,5,5,Color.FromKnownColor(System.Drawing.KnownColor.Control));
 			}
 			else
 			{
-				e.Graphics.DrawImage (IconToAlphaBitmap(ic),5,5);
+				e.Graphics.DrawImage (bmp,5,5);
 			}
+			bmp.Dispose();
+			ic.Dispose();
+			myStream.Close();
 
 		}
 
@@ -1512,14 +1532,18 @@ namespace Instant_Photo_Publisher
 			Stream myStream = myAssembly.GetManifestResourceStream("Instant_Photo_Publisher.publish.ico");
 			System.Drawing.Icon ic = new System.Drawing.Icon (myStream);
 			
+			System.Drawing.Bitmap bmp = IconToAlphaBitmap(ic);
 			if(firstDraw)
 			{
-				ControlPaint.DrawImageDisabled(e.Graphics,IconToAlphaBitmap(ic),5,5,Color.FromKnownColor(System.Drawing.KnownColor.Control));
+				ControlPaint.DrawImageDisabled(e.Graphics,bmp,5,5,Color.FromKnownColor(System.Drawing.KnownColor.Control));
 			}
 			else
 			{
-				e.Graphics.DrawImage(IconToAlphaBitmap(ic),5,5);
+				e.Graphics.DrawImage(bmp,5,5);
 			}
+			bmp.Dispose();
+			ic.Dispose();
+			myStream.Close();
 
 		}
 
@@ -1531,14 +1555,18 @@ namespace Instant_Photo_Publisher
 			System.Drawing.Icon ic = new System.Drawing.Icon (myStream);
 			
 
+			System.Drawing.Bitmap bmp = IconToAlphaBitmap(ic);
 			if(firstDraw)
 			{
-				ControlPaint.DrawImageDisabled(e.Graphics,IconToAlphaBitmap(ic),5,5,Color.FromKnownColor(System.Drawing.KnownColor.Control));
+				ControlPaint.DrawImageDisabled(e.Graphics,bmp,5,5,Color.FromKnownColor(System.Drawing.KnownColor.Control));
 			}
 			else
 			{
-				e.Graphics.DrawImage(IconToAlphaBitmap(ic),5,5);
+				e.Graphics.DrawImage(bmp,5,5);
 			}
+			bmp.Dispose();
+			ic.Dispose();
+			myStream.Close();
 
 		}
 
@@ -1550,6 +1578,8 @@ namespace Instant_Photo_Publisher
 			System.Drawing.Icon ic = new System.Drawing.Icon (myStream);
 			
 			e.Graphics.DrawIcon(ic,5,5);
+			ic.Dispose();
+			myStream.Close();
 		}
 
 	}

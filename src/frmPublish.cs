@@ -44,6 +44,7 @@ namespace Instant_Photo_Publisher
 		private delegate void SetProgressValueAllCallBack();
 		private delegate void SetBtnPublishCallBack();
 		private delegate void SetBtnDoneCallBack();
+		private delegate DialogResult ShowDialogCallBack();
 
 		public frmPublish()
 		{
@@ -351,7 +352,8 @@ namespace Instant_Photo_Publisher
 				
 
 				frmUploadMissingDir frmdir = new frmUploadMissingDir();
-				DialogResult result = frmdir.ShowDialog();
+				// Shown on this form's thread: a dialog opened on the upload thread can crash X.
+				DialogResult result = (DialogResult)this.Invoke(new ShowDialogCallBack(frmdir.ShowDialog));
 				if(result == DialogResult.Yes)
 				{
 					if(txtUserName.Text != "" & txtServerName.Text != "" & txtPassword.Text != "")
@@ -380,12 +382,9 @@ namespace Instant_Photo_Publisher
 				if(chBxDelete.CheckState == CheckState.Checked)
 				{
 					ftp.RemoveNonEmptyDirectory(name);
-					txtStatus.SelectedText = "---------------------------------------------- " + "\r\n";
-					txtStatus.ScrollToCaret();
-					txtStatus.SelectedText = "DELETED CONTENT OF FOLDER...CONTINUING " + "\r\n";
-					txtStatus.ScrollToCaret();
-					txtStatus.SelectedText = "---------------------------------------------- " + "\r\n";
-					txtStatus.ScrollToCaret();
+					SendToMain("---------------------------------------------- " + "\r\n");
+					SendToMain("DELETED CONTENT OF FOLDER...CONTINUING " + "\r\n");
+					SendToMain("---------------------------------------------- " + "\r\n");
 					Thread.Sleep(1000);
 				}
 			}
@@ -513,6 +512,7 @@ namespace Instant_Photo_Publisher
 				Thread.Sleep(20);
 			}
 
+			ftp.Close();
 			thread_controls = new Thread(new ThreadStart(this.EnableDisableBtn));
 			thread_controls.Start();
 			Thread.Sleep(2);
@@ -695,6 +695,8 @@ namespace Instant_Photo_Publisher
 				mssg = message;
 				send = new Thread(new ThreadStart(this.SendMessage));
 				send.Start();
+				// The next message waits until this one is shown.
+				send.Join();
 			}
 		}
 
@@ -702,7 +704,7 @@ namespace Instant_Photo_Publisher
 		{
 			if (thread_upload != null)
 			{
-				if(thread_upload.ThreadState == ThreadState.Running)
+				if(thread_upload.IsAlive)
 				{
 					DialogResult result;
 					result = MessageBox.Show("Upload in progress. Do you want to exit Publish Wizard?", "", MessageBoxButtons.YesNo);

@@ -512,6 +512,7 @@ namespace Instant_Photo_Publisher
             // The track bar runs 0 to 100, so a stored value outside that range throws here and
             // the load handler reports it.
             trackBar1.Value = Convert.ToInt16(node.Attributes.GetNamedItem("image").Value);
+            lblQualitylevel.Text = trackBar1.Value.ToString();
             // A stored size that is not one of the preset items, such as "1280", is added to the
             // list and selected so it survives another save.
             string _resize = node.Attributes.GetNamedItem("resize").Value;
@@ -544,6 +545,8 @@ namespace Instant_Photo_Publisher
                         if (_category == _catName)
                         {
                             node.RemoveChild(node.ChildNodes.Item(i));
+                            // The next child has moved up to index i.
+                            i--;
                         }
                     }
                 }
@@ -692,6 +695,11 @@ namespace Instant_Photo_Publisher
                         MessageBox.Show("Incorrect numeric format in resize field.", "Numeric value needed");
                         _err = "yes";
 
+                    }
+                    catch (OverflowException)
+                    {
+                        MessageBox.Show("Incorrect numeric format in resize field.", "Numeric value needed");
+                        _err = "yes";
                     }
                 }
             }

@@ -127,6 +127,15 @@ namespace Instant_Photo_Publisher.Tests
 			return gallery;
 		}
 
+		/// <summary>Load Gallery on the folder's photosource.jpp, picked as a user does.</summary>
+		public static void LoadGallery(frmMain main, string folder)
+		{
+			Answers answers = new Answers();
+			answers.Files((OpenFileDialog)Answers.Get(main, "openFileDialog1"), folder, "photosource.jpp");
+			Click(main, "btnLoadGallery");
+			answers.Dispose();
+		}
+
 		public static XmlDocument Xml(string path)
 		{
 			XmlDocument doc = new XmlDocument();

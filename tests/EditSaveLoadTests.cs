@@ -54,10 +54,7 @@ namespace Instant_Photo_Publisher.Tests
 			Assert.Equal("Trip", saved.SelectSingleNode("//gallery/@title").Value);
 
 			frmMain loaded = App.Start();
-			answers = new Answers();
-			answers.Files((OpenFileDialog)Answers.Get(loaded, "openFileDialog1"), gallery, "photosource.jpp");
-			App.Click(loaded, "btnLoadGallery");
-			answers.Dispose();
+			App.LoadGallery(loaded, gallery);
 
 			Assert.Equal(2, loaded.thumbnails.Count);
 			ThumbImage back = (ThumbImage)loaded.thumbnails[0];
@@ -68,6 +65,13 @@ namespace Instant_Photo_Publisher.Tests
 			Assert.Equal(40, back.thumbnailWidth);
 			Assert.Equal("Trip", Answers.Get(loaded, "galleryTitle"));
 			Assert.Equal("666666", Answers.Get(loaded, "applicationBackColor"));
+
+			// Load Gallery again, cancelled: the gallery shown stays whole.
+			answers = new Answers();
+			answers.Files((OpenFileDialog)Answers.Get(loaded, "openFileDialog1"), gallery, "cancelled");
+			App.Click(loaded, "btnLoadGallery");
+			answers.Dispose();
+			Assert.Equal(2, loaded.thumbnails.Count);
 			loaded.Close();
 		}
 

@@ -63,6 +63,31 @@ namespace Instant_Photo_Publisher.Tests
 		}
 
 		[Fact]
+		public void PreviewOfALoadedGalleryWritesIntoItsOwnFolder()
+		{
+			frmMain main = App.Start();
+			string first = App.SavedGallery(main, App.Images(App.NewFolder(), 40, 30, "a.jpg"));
+			string second = App.SavedGallery(main, App.Images(App.NewFolder(), 40, 30, "b.jpg"));
+			main.Close();
+			string more = App.Images(App.NewFolder(), 40, 30, "c.jpg");
+
+			frmMain loaded = App.Start();
+			App.LoadGallery(loaded, first);
+			Answers answers = new Answers();
+			answers.Files((OpenFileDialog)Answers.Get(loaded, "openFileDialog1"), more, "c.jpg");
+			App.Click(loaded, "btnAddImage");
+			App.ClickOpeningPage(loaded, "btnPreview");
+			answers.Dispose();
+			App.LoadGallery(loaded, second);
+			App.ClickOpeningPage(loaded, "btnPreview");
+			loaded.Close();
+
+			Assert.Equal(2, App.Xml(Path.Combine(first, "photosindex.xml")).SelectNodes("//photoinfo").Count);
+			Assert.Equal(1, App.Xml(Path.Combine(second, "photosindex.xml")).SelectNodes("//photoinfo").Count);
+			Assert.False(File.Exists(Path.Combine(more, "photosindex.xml")));
+		}
+
+		[Fact]
 		public void PublishToCdFolderCopiesTheGalleryAndOpensTheFolder()
 		{
 			frmMain main = App.Start();
@@ -88,6 +113,31 @@ namespace Instant_Photo_Publisher.Tests
 			((RadioButton)Answers.Get(sender, "rbtnPublishToFolder")).Checked = true;
 			this.answers.Folder((FolderBrowserDialog)Answers.Get(sender, "folderBrowserDialog1"), this.target);
 			App.Click(sender, "btnOK");
+		}
+
+		private string gallery;
+
+		[Fact]
+		public void PublishToCdFolderReportsAPhotoThatCouldNotBeCopied()
+		{
+			frmMain main = App.Start();
+			this.gallery = App.SavedGallery(main, App.Images(App.NewFolder(), 40, 30, "a.jpg"));
+			this.target = App.NewFolder();
+
+			this.answers = new Answers();
+			this.answers.Act(typeof(frmChosePublishMethod), new EventHandler(this.ChooseCdWithoutThePhoto));
+			App.Click(main, "btnPublish");
+			this.answers.Dispose();
+
+			Assert.Equal(new object[] {"Problems during saving process, please chose another folder."}, this.answers.Messages.ToArray());
+			main.Close();
+		}
+
+		private void ChooseCdWithoutThePhoto(object sender, EventArgs e)
+		{
+			File.Delete(Path.Combine(this.gallery, "a.jpg"));
+			this.ChooseCd(sender, e);
+			((Form)sender).Close();
 		}
 
 		[Fact]

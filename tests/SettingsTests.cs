@@ -64,9 +64,25 @@ namespace Instant_Photo_Publisher.Tests
 			App.Click(sender, "btnCloseSett");
 		}
 
+		[Fact]
+		public void QualityLabelShowsTheStoredQuality()
+		{
+			App.Start().Close();
+			XmlDocument stored = App.Xml(App.Settings);
+			stored.SelectSingleNode("/settings/quality/@image").Value = "40";
+			stored.Save(App.Settings);
+
+			frmSettings settings = new frmSettings();
+			settings.Show();
+
+			Assert.Equal("40", settings.lblQualitylevel.Text);
+			settings.Close();
+		}
+
 		[Theory]
 		[InlineData("0", "Pozitive value only in resize field.")]
 		[InlineData("big", "Incorrect numeric format in resize field.")]
+		[InlineData("40000", "Incorrect numeric format in resize field.")]
 		public void ResizeThatIsNotAPositiveNumberIsRefused(string resize, string message)
 		{
 			App.Start().Close();

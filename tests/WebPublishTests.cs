@@ -29,6 +29,18 @@ namespace Instant_Photo_Publisher.Tests
 		/// <summary>Opens frmPublish on the gallery, fills it in and clicks Publish until it is done.</summary>
 		private static frmPublish Publish(string gallery, string password, string directory, bool delete)
 		{
+			frmPublish publish = StartPublish(gallery, password, directory, delete);
+			for(int i = 0; i < 400 && publish.thread_upload != null && (publish.thread_upload.IsAlive || !(publish.btnDone.Enabled || publish.btnPublish.Enabled)); i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(50);
+			}
+			Application.DoEvents();
+			return publish;
+		}
+
+		private static frmPublish StartPublish(string gallery, string password, string directory, bool delete)
+		{
 			frmPublish publish = new frmPublish();
 			publish.directory = gallery;
 			publish.Show();
@@ -38,12 +50,6 @@ namespace Instant_Photo_Publisher.Tests
 			((TextBox)Answers.Get(publish, "txtDirectory")).Text = directory;
 			((CheckBox)Answers.Get(publish, "chBxDelete")).Checked = delete;
 			App.Click(publish, "btnPublish");
-			for(int i = 0; i < 400 && publish.thread_upload != null && (publish.thread_upload.IsAlive || !(publish.btnDone.Enabled || publish.btnPublish.Enabled)); i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(50);
-			}
-			Application.DoEvents();
 			return publish;
 		}
 
@@ -127,15 +133,39 @@ namespace Instant_Photo_Publisher.Tests
 			File.WriteAllText(Path.Combine(remote, "thumbnails/old/old.jpg"), "old");
 
 			Answers answers = new Answers();
+			// As under a debugger on Windows: a control touched from another thread throws.
+			Control.CheckForIllegalCrossThreadCalls = true;
 			frmPublish publish = Publish(gallery, "secret", "again", true);
+			Control.CheckForIllegalCrossThreadCalls = false;
 			answers.Dispose();
 
 			Assert.Equal(1, answers.Messages.Count);
+			Assert.Contains("-- \r\nDELETED CONTENT OF FOLDER...CONTINUING \r\n--", publish.txtStatus.Text);
 			Assert.EndsWith("GALLERY UPLOAD FINISHED.", publish.txtStatus.Text);
 			Assert.False(File.Exists(Path.Combine(remote, "old.jpg")));
 			Assert.False(Directory.Exists(Path.Combine(remote, "thumbnails/old")));
 			Assert.True(File.Exists(Path.Combine(remote, "thumbnails/a.jpg")));
 			publish.Close();
+		}
+
+		[Fact]
+		public void ClosingDuringTheUploadAsksAndStopsIt()
+		{
+			// Closed while the upload thread sleeps after deleting the folder's old content.
+			string gallery = WebGallery();
+			Answers answers = new Answers();
+			frmPublish publish = StartPublish(gallery, "secret", "closed", true);
+			for(int i = 0; i < 500 && !publish.txtStatus.Text.Contains("CONTINUING \r\n--"); i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+			publish.Close();
+			answers.Dispose();
+
+			Assert.Equal(new object[] {"Are you sure you want to delete all content in selected directory?", "Upload in progress. Do you want to exit Publish Wizard?"}, answers.Messages.ToArray());
+			Assert.True(publish.thread_upload.Join(5000));
+			Assert.False(File.Exists(Path.Combine(this.ftp.Root, "closed/index.html")));
 		}
 
 		[Theory]
