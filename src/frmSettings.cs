@@ -12,11 +12,11 @@ namespace Instant_Photo_Publisher
     public class frmSettings : System.Windows.Forms.Form
     {
         private System.Windows.Forms.Button btnCloseSett;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label lblSelectCategory;
         private System.Windows.Forms.Button btnRemoveCat;
         private System.Windows.Forms.ListBox lstbCategories;
         public System.Windows.Forms.TextBox txtGalleryTitle;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblGalleryTitle;
         private System.Windows.Forms.Button btnSaveGalleryOpt;
         public System.Windows.Forms.TextBox txtApp;
         private System.Windows.Forms.Button btnAppBackColor;
@@ -24,16 +24,16 @@ namespace Instant_Photo_Publisher
         private System.Windows.Forms.Label lblColor;
         public System.Windows.Forms.TextBox txtControls;
         public System.Windows.Forms.TextBox txtThumb;
-        private System.Windows.Forms.Label label4;
-        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Label lblControlsColor;
+        private System.Windows.Forms.Label lblThumbBackColor;
         private System.Windows.Forms.Label lblAppColor;
         private System.Windows.Forms.Button btnThumbBackColor;
         private System.Windows.Forms.Button btnControlsColor;
         private System.Windows.Forms.TabControl tabControl1;
-        private System.Windows.Forms.TabPage tabPage1;
-        private System.Windows.Forms.TabPage tabPage2;
-        private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.TabPage tabPage3;
+        private System.Windows.Forms.TabPage tabCategories;
+        private System.Windows.Forms.TabPage tabGallery;
+        private System.Windows.Forms.Button btnCloseGallery;
+        private System.Windows.Forms.TabPage tabImageQuality;
         private System.Windows.Forms.Label lblImageQuality;
         public System.Windows.Forms.TrackBar trackBar1;
         public System.Windows.Forms.Label lblQualitylevel;
@@ -42,7 +42,7 @@ namespace Instant_Photo_Publisher
         private System.Windows.Forms.Button btnSaveQuality;
         private System.Windows.Forms.Button btncloseQuality;
         public System.Windows.Forms.ComboBox cmbxResize;
-        private System.Windows.Forms.Label label5;
+        private System.Windows.Forms.Label lblResize;
         /// <summary>
         /// Required designer variable.
         /// </summary>
@@ -83,13 +83,13 @@ namespace Instant_Photo_Publisher
         {
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(frmSettings));
             this.btnCloseSett = new System.Windows.Forms.Button();
-            this.label2 = new System.Windows.Forms.Label();
+            this.lblSelectCategory = new System.Windows.Forms.Label();
             this.btnRemoveCat = new System.Windows.Forms.Button();
             this.lstbCategories = new System.Windows.Forms.ListBox();
             this.btnControlsColor = new System.Windows.Forms.Button();
             this.btnThumbBackColor = new System.Windows.Forms.Button();
-            this.label4 = new System.Windows.Forms.Label();
-            this.label3 = new System.Windows.Forms.Label();
+            this.lblControlsColor = new System.Windows.Forms.Label();
+            this.lblThumbBackColor = new System.Windows.Forms.Label();
             this.lblAppColor = new System.Windows.Forms.Label();
             this.lblColor = new System.Windows.Forms.Label();
             this.btnSaveGalleryOpt = new System.Windows.Forms.Button();
@@ -98,14 +98,14 @@ namespace Instant_Photo_Publisher
             this.txtApp = new System.Windows.Forms.TextBox();
             this.btnAppBackColor = new System.Windows.Forms.Button();
             this.txtGalleryTitle = new System.Windows.Forms.TextBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblGalleryTitle = new System.Windows.Forms.Label();
             this.colorDialog1 = new System.Windows.Forms.ColorDialog();
             this.tabControl1 = new System.Windows.Forms.TabControl();
-            this.tabPage1 = new System.Windows.Forms.TabPage();
-            this.tabPage2 = new System.Windows.Forms.TabPage();
-            this.button1 = new System.Windows.Forms.Button();
-            this.tabPage3 = new System.Windows.Forms.TabPage();
-            this.label5 = new System.Windows.Forms.Label();
+            this.tabCategories = new System.Windows.Forms.TabPage();
+            this.tabGallery = new System.Windows.Forms.TabPage();
+            this.btnCloseGallery = new System.Windows.Forms.Button();
+            this.tabImageQuality = new System.Windows.Forms.TabPage();
+            this.lblResize = new System.Windows.Forms.Label();
             this.cmbxResize = new System.Windows.Forms.ComboBox();
             this.btncloseQuality = new System.Windows.Forms.Button();
             this.btnSaveQuality = new System.Windows.Forms.Button();
@@ -115,9 +115,9 @@ namespace Instant_Photo_Publisher
             this.trackBar1 = new System.Windows.Forms.TrackBar();
             this.lblImageQuality = new System.Windows.Forms.Label();
             this.tabControl1.SuspendLayout();
-            this.tabPage1.SuspendLayout();
-            this.tabPage2.SuspendLayout();
-            this.tabPage3.SuspendLayout();
+            this.tabCategories.SuspendLayout();
+            this.tabGallery.SuspendLayout();
+            this.tabImageQuality.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.trackBar1)).BeginInit();
             this.SuspendLayout();
             // 
@@ -131,15 +131,15 @@ namespace Instant_Photo_Publisher
             this.btnCloseSett.Text = "Close";
             this.btnCloseSett.Click += new System.EventHandler(this.btnCloseSett_Click);
             // 
-            // label2
+            // lblSelectCategory
             // 
-            this.label2.AutoSize = true;
-            this.label2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-            this.label2.Location = new System.Drawing.Point(20, 9);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(129, 16);
-            this.label2.TabIndex = 12;
-            this.label2.Text = "Select category to delete";
+            this.lblSelectCategory.AutoSize = true;
+            this.lblSelectCategory.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+            this.lblSelectCategory.Location = new System.Drawing.Point(20, 9);
+            this.lblSelectCategory.Name = "lblSelectCategory";
+            this.lblSelectCategory.Size = new System.Drawing.Size(129, 16);
+            this.lblSelectCategory.TabIndex = 12;
+            this.lblSelectCategory.Text = "Select category to delete";
             // 
             // btnRemoveCat
             // 
@@ -180,23 +180,23 @@ namespace Instant_Photo_Publisher
             this.btnThumbBackColor.Text = "Select";
             this.btnThumbBackColor.Click += new System.EventHandler(this.btnThumbBackColor_Click);
             // 
-            // label4
+            // lblControlsColor
             // 
-            this.label4.AutoSize = true;
-            this.label4.Location = new System.Drawing.Point(8, 92);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(74, 16);
-            this.label4.TabIndex = 21;
-            this.label4.Text = "Controls color";
+            this.lblControlsColor.AutoSize = true;
+            this.lblControlsColor.Location = new System.Drawing.Point(8, 92);
+            this.lblControlsColor.Name = "lblControlsColor";
+            this.lblControlsColor.Size = new System.Drawing.Size(74, 16);
+            this.lblControlsColor.TabIndex = 21;
+            this.lblControlsColor.Text = "Controls color";
             // 
-            // label3
+            // lblThumbBackColor
             // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(8, 63);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(119, 16);
-            this.label3.TabIndex = 21;
-            this.label3.Text = "Thumbnail background";
+            this.lblThumbBackColor.AutoSize = true;
+            this.lblThumbBackColor.Location = new System.Drawing.Point(8, 63);
+            this.lblThumbBackColor.Name = "lblThumbBackColor";
+            this.lblThumbBackColor.Size = new System.Drawing.Size(119, 16);
+            this.lblThumbBackColor.TabIndex = 21;
+            this.lblThumbBackColor.Text = "Thumbnail background";
             // 
             // lblAppColor
             // 
@@ -271,21 +271,21 @@ namespace Instant_Photo_Publisher
             this.txtGalleryTitle.TabIndex = 1;
             this.txtGalleryTitle.Text = "";
             // 
-            // label1
+            // lblGalleryTitle
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(8, 8);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(61, 16);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "Gallery title";
+            this.lblGalleryTitle.AutoSize = true;
+            this.lblGalleryTitle.Location = new System.Drawing.Point(8, 8);
+            this.lblGalleryTitle.Name = "lblGalleryTitle";
+            this.lblGalleryTitle.Size = new System.Drawing.Size(61, 16);
+            this.lblGalleryTitle.TabIndex = 0;
+            this.lblGalleryTitle.Text = "Gallery title";
             // 
             // tabControl1
             // 
             this.tabControl1.Controls.AddRange(new System.Windows.Forms.Control[] {
-                                                                                      this.tabPage1,
-                                                                                      this.tabPage2,
-                                                                                      this.tabPage3});
+                                                                                      this.tabCategories,
+                                                                                      this.tabGallery,
+                                                                                      this.tabImageQuality});
             this.tabControl1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabControl1.Location = new System.Drawing.Point(0, 0);
             this.tabControl1.Name = "tabControl1";
@@ -293,59 +293,59 @@ namespace Instant_Photo_Publisher
             this.tabControl1.Size = new System.Drawing.Size(247, 188);
             this.tabControl1.TabIndex = 21;
             // 
-            // tabPage1
+            // tabCategories
             // 
-            this.tabPage1.BackColor = System.Drawing.SystemColors.Control;
-            this.tabPage1.Controls.AddRange(new System.Windows.Forms.Control[] {
-                                                                                   this.label2,
+            this.tabCategories.BackColor = System.Drawing.SystemColors.Control;
+            this.tabCategories.Controls.AddRange(new System.Windows.Forms.Control[] {
+                                                                                   this.lblSelectCategory,
                                                                                    this.btnCloseSett,
                                                                                    this.btnRemoveCat,
                                                                                    this.lstbCategories});
-            this.tabPage1.Location = new System.Drawing.Point(4, 22);
-            this.tabPage1.Name = "tabPage1";
-            this.tabPage1.Size = new System.Drawing.Size(239, 162);
-            this.tabPage1.TabIndex = 0;
-            this.tabPage1.Text = "Categories";
+            this.tabCategories.Location = new System.Drawing.Point(4, 22);
+            this.tabCategories.Name = "tabCategories";
+            this.tabCategories.Size = new System.Drawing.Size(239, 162);
+            this.tabCategories.TabIndex = 0;
+            this.tabCategories.Text = "Categories";
             // 
-            // tabPage2
+            // tabGallery
             // 
-            this.tabPage2.BackColor = System.Drawing.SystemColors.Control;
-            this.tabPage2.Controls.AddRange(new System.Windows.Forms.Control[] {
+            this.tabGallery.BackColor = System.Drawing.SystemColors.Control;
+            this.tabGallery.Controls.AddRange(new System.Windows.Forms.Control[] {
                                                                                    this.btnControlsColor,
-                                                                                   this.button1,
-                                                                                   this.label1,
+                                                                                   this.btnCloseGallery,
+                                                                                   this.lblGalleryTitle,
                                                                                    this.btnThumbBackColor,
                                                                                    this.txtGalleryTitle,
-                                                                                   this.label4,
+                                                                                   this.lblControlsColor,
                                                                                    this.btnAppBackColor,
-                                                                                   this.label3,
+                                                                                   this.lblThumbBackColor,
                                                                                    this.txtApp,
                                                                                    this.lblAppColor,
                                                                                    this.txtThumb,
                                                                                    this.lblColor,
                                                                                    this.txtControls,
                                                                                    this.btnSaveGalleryOpt});
-            this.tabPage2.Location = new System.Drawing.Point(4, 22);
-            this.tabPage2.Name = "tabPage2";
-            this.tabPage2.Size = new System.Drawing.Size(239, 162);
-            this.tabPage2.TabIndex = 1;
-            this.tabPage2.Text = "Gallery";
+            this.tabGallery.Location = new System.Drawing.Point(4, 22);
+            this.tabGallery.Name = "tabGallery";
+            this.tabGallery.Size = new System.Drawing.Size(239, 162);
+            this.tabGallery.TabIndex = 1;
+            this.tabGallery.Text = "Gallery";
             // 
-            // button1
+            // btnCloseGallery
             // 
-            this.button1.FlatStyle = System.Windows.Forms.FlatStyle.System;
-            this.button1.Location = new System.Drawing.Point(23, 139);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(41, 23);
-            this.button1.TabIndex = 14;
-            this.button1.Text = "Close ";
-            this.button1.Click += new System.EventHandler(this.btnCloseSett_Click);
+            this.btnCloseGallery.FlatStyle = System.Windows.Forms.FlatStyle.System;
+            this.btnCloseGallery.Location = new System.Drawing.Point(23, 139);
+            this.btnCloseGallery.Name = "btnCloseGallery";
+            this.btnCloseGallery.Size = new System.Drawing.Size(41, 23);
+            this.btnCloseGallery.TabIndex = 14;
+            this.btnCloseGallery.Text = "Close ";
+            this.btnCloseGallery.Click += new System.EventHandler(this.btnCloseSett_Click);
             // 
-            // tabPage3
+            // tabImageQuality
             // 
-            this.tabPage3.BackColor = System.Drawing.SystemColors.Control;
-            this.tabPage3.Controls.AddRange(new System.Windows.Forms.Control[] {
-                                                                                   this.label5,
+            this.tabImageQuality.BackColor = System.Drawing.SystemColors.Control;
+            this.tabImageQuality.Controls.AddRange(new System.Windows.Forms.Control[] {
+                                                                                   this.lblResize,
                                                                                    this.cmbxResize,
                                                                                    this.btncloseQuality,
                                                                                    this.btnSaveQuality,
@@ -354,19 +354,19 @@ namespace Instant_Photo_Publisher
                                                                                    this.lblQualitylevel,
                                                                                    this.trackBar1,
                                                                                    this.lblImageQuality});
-            this.tabPage3.Location = new System.Drawing.Point(4, 22);
-            this.tabPage3.Name = "tabPage3";
-            this.tabPage3.Size = new System.Drawing.Size(239, 162);
-            this.tabPage3.TabIndex = 2;
-            this.tabPage3.Text = "Image quality";
+            this.tabImageQuality.Location = new System.Drawing.Point(4, 22);
+            this.tabImageQuality.Name = "tabImageQuality";
+            this.tabImageQuality.Size = new System.Drawing.Size(239, 162);
+            this.tabImageQuality.TabIndex = 2;
+            this.tabImageQuality.Text = "Image quality";
             // 
-            // label5
+            // lblResize
             // 
-            this.label5.Location = new System.Drawing.Point(6, 70);
-            this.label5.Name = "label5";
-            this.label5.Size = new System.Drawing.Size(122, 26);
-            this.label5.TabIndex = 26;
-            this.label5.Text = "Resize images if larger than selected pixeles";
+            this.lblResize.Location = new System.Drawing.Point(6, 70);
+            this.lblResize.Name = "lblResize";
+            this.lblResize.Size = new System.Drawing.Size(122, 26);
+            this.lblResize.TabIndex = 26;
+            this.lblResize.Text = "Resize images if larger than selected pixeles";
             // 
             // cmbxResize
             // 
@@ -400,7 +400,7 @@ namespace Instant_Photo_Publisher
             this.btnSaveQuality.Size = new System.Drawing.Size(103, 23);
             this.btnSaveQuality.TabIndex = 24;
             this.btnSaveQuality.Text = "Save";
-            this.btnSaveQuality.Click += new System.EventHandler(this.btnSaveQuality_Click_1);
+            this.btnSaveQuality.Click += new System.EventHandler(this.btnSaveQuality_Click);
             // 
             // chbxRecopressJpeg
             // 
@@ -465,11 +465,11 @@ namespace Instant_Photo_Publisher
             this.Name = "frmSettings";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Settings";
-            this.Load += new System.EventHandler(this.frmSettings_Load_1);
+            this.Load += new System.EventHandler(this.frmSettings_Load);
             this.tabControl1.ResumeLayout(false);
-            this.tabPage1.ResumeLayout(false);
-            this.tabPage2.ResumeLayout(false);
-            this.tabPage3.ResumeLayout(false);
+            this.tabCategories.ResumeLayout(false);
+            this.tabGallery.ResumeLayout(false);
+            this.tabImageQuality.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.trackBar1)).EndInit();
             this.ResumeLayout(false);
 
@@ -507,7 +507,7 @@ namespace Instant_Photo_Publisher
         private void AddImageOptions(XmlNode node)
         {
             // Convert.ToBoolean accepts "True" or "False" in any letter case, which matches what
-            // btnSaveQuality_Click_1 writes.
+            // btnSaveQuality_Click writes.
             chbxRecopressJpeg.Checked = Convert.ToBoolean(node.Attributes.GetNamedItem("recompress").Value);
             // The track bar runs 0 to 100, so a stored value outside that range throws here and
             // the load handler reports it.
@@ -600,7 +600,7 @@ namespace Instant_Photo_Publisher
         /// Categories load before the quality options, so a bad quality node still leaves the
         /// category list filled.
         /// </summary>
-        private void frmSettings_Load_1(object sender, System.EventArgs e)
+        private void frmSettings_Load(object sender, System.EventArgs e)
         {
             try
             {
@@ -648,7 +648,7 @@ namespace Instant_Photo_Publisher
             lblQualitylevel.Text = trackBar1.Value.ToString();
         }
 
-        private void btnSaveQuality_Click_1(object sender, System.EventArgs e)
+        private void btnSaveQuality_Click(object sender, System.EventArgs e)
         {
 
             // When set to "yes", the file is not saved and the quality and recompress changes made
