@@ -219,7 +219,7 @@ namespace Instant_Photo_Publisher
 			int limit = this.ResizeLimit(resize);
 			Bitmap image = this.ReadImage(source, limit, limit, true);
 			EncoderParameters parameters = new EncoderParameters(1);
-			parameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, (long)quality);
+			parameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, quality);
 			this.SaveJpg(image, destination, parameters);
 			image.Dispose();
 		}

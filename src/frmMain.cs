@@ -519,7 +519,7 @@ namespace Instant_Photo_Publisher
 
 			// imageQuality must parse as an Int16 that lies inside the track bar's range, or
 			// setting Value throws.
-			settings.trackBar1.Value = ((short)Convert.ToInt16(imageQuality));
+			settings.trackBar1.Value = Convert.ToInt16(imageQuality);
 			settings.lblQualitylevel.Text=imageQuality;
 
 			settings.cmbxResize.Text = resize;
@@ -1052,10 +1052,10 @@ namespace Instant_Photo_Publisher
 
 				if(thumbOne.fileName!= "removed")
 				{
-					string temp_image = thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)+1);
-					string temp_imgName_1 = temp_image.Substring(0,temp_image.IndexOf("."));
+					string thumbImage = thumbOne.fileName.Substring(thumbOne.fileName.LastIndexOf(Path.DirectorySeparatorChar)+1);
+					string thumbImgName = thumbImage.Substring(0,thumbImage.IndexOf("."));
 					
-					if (temp_imgName_1 == imgName)
+					if (thumbImgName == imgName)
 					{
 						return true;
 					}
@@ -1335,11 +1335,8 @@ namespace Instant_Photo_Publisher
 			ArrangeThumbs();
 		}
 
-		private System.Drawing.Bitmap GrayScale(System.Drawing.Bitmap bmpIn)
+		private System.Drawing.Bitmap GrayScale(System.Drawing.Bitmap bmp)
 		{
-
-			System.Drawing.Bitmap bmp = bmpIn;
-
 			int width = bmp.Size.Width;
 			int height = bmp.Size.Height;
 
@@ -1348,11 +1345,10 @@ namespace Instant_Photo_Publisher
 				for (int j = 0; j < width; j++)
 				{
 					System.Drawing.Color color = bmp.GetPixel(j, i);
-					int a = color.A;
 					// Each pixel becomes the average of its channels, and its alpha drops to a
 					// tenth. For example, A=255, R=30, G=60, B=90 gives A=25 and grey 60. The
 					// input bitmap is changed in place and the same instance is returned.
-					bmp.SetPixel(j,i,System.Drawing.Color.FromArgb((a)/10, ((color.R + color.B + color.G)/3), ((color.R + color.B + color.G)/3), ((color.R + color.B + color.G)/3)));
+					bmp.SetPixel(j,i,System.Drawing.Color.FromArgb(color.A/10, ((color.R + color.B + color.G)/3), ((color.R + color.B + color.G)/3), ((color.R + color.B + color.G)/3)));
 				}
 			}
 			return bmp;
