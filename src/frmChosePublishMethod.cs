@@ -39,9 +39,9 @@ namespace Instant_Photo_Publisher
 			InitializeComponent();
 		}
 
-		/// 
+		/// <summary>
 		/// Clean up any resources being used.
-		/// 
+		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
 			if( disposing )
@@ -267,17 +267,13 @@ namespace Instant_Photo_Publisher
 			XmlDocument thisDoc = new XmlDocument();
 			thisDoc.Load(document);
 			XmlElement xmlGallery = thisDoc.CreateElement("gallery");
-			XmlAttribute xmlTitle = thisDoc.CreateAttribute("title");
-			xmlGallery.SetAttributeNode(xmlTitle);
+			xmlGallery.SetAttributeNode(thisDoc.CreateAttribute("title"));
 			xmlGallery.SetAttribute("title", title);
-			XmlAttribute xmlBack = thisDoc.CreateAttribute("appbackcolor");
-			xmlGallery.SetAttributeNode(xmlBack);
+			xmlGallery.SetAttributeNode(thisDoc.CreateAttribute("appbackcolor"));
 			xmlGallery.SetAttribute("appbackcolor", "#" + appBack);
-			XmlAttribute xmlThumbBack = thisDoc.CreateAttribute("thumbbackcolor");
-			xmlGallery.SetAttributeNode(xmlThumbBack);
+			xmlGallery.SetAttributeNode(thisDoc.CreateAttribute("thumbbackcolor"));
 			xmlGallery.SetAttribute("thumbbackcolor", "#"+ thumbBack);
-			XmlAttribute xmlControls = thisDoc.CreateAttribute("controlscolor");
-			xmlGallery.SetAttributeNode(xmlControls);
+			xmlGallery.SetAttributeNode(thisDoc.CreateAttribute("controlscolor"));
 			xmlGallery.SetAttribute("controlscolor", "#" + ctrlsColor);
 			thisDoc.DocumentElement.AppendChild(xmlGallery);
 			thisDoc.Save(document);
